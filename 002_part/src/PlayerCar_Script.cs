@@ -1,0 +1,748 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class PlayerCar_Script : MonoBehaviour
+{
+	private GameObject mParkArea;
+
+	public WheelCollider FrontLeftWheel;
+
+	public WheelCollider FrontRightWheel;
+
+	public float[] GearRatio;
+
+	public int CurrentGear;
+
+	public int score;
+
+	[NonSerialized]
+	public static bool TrailerParked;
+
+	public ArrayList trackers = new ArrayList();
+
+	public Hashtable trackerLookup = new Hashtable();
+
+	public float EngineTorque = 50f;
+
+	public float MaxEngineRPM = 300f;
+
+	public float MinEngineRPM = 100f;
+
+	public Texture Starttexture;
+
+	[NonSerialized]
+	public static float simplevaue;
+
+	[NonSerialized]
+	public static float brakevaue;
+
+	private float EngineRPM;
+
+	public Texture buttontexture;
+
+	public GUIStyle labels;
+
+	public GUIStyle ForwardButtonStyle;
+
+	public GUIStyle BrakeButtonStyle;
+
+	public GUIStyle mParkTimerStyle;
+
+	public Texture ForwardButtonNormalText;
+
+	public Texture ForwardButtonActiveText;
+
+	[NonSerialized]
+	public static bool ForwardButtonPressed;
+
+	[NonSerialized]
+	public static bool BackwardButtonPressed;
+
+	[NonSerialized]
+	public static bool BrakeButtonPressed;
+
+	public Texture2D TitleTexture;
+
+	public Texture2D levelfailedtxture;
+
+	public Texture2D LevelPausedTexture;
+
+	public GUISkin mainskin;
+
+	public Texture ParkingToggleBtn;
+
+	public Texture ReverseToggleBtn;
+
+	public Texture CameraButtonStyle;
+
+	[NonSerialized]
+	public static bool CameraViewChanged;
+
+	private bool doWindow0 = false;
+
+	public GUIStyle style;
+
+	private eCameraAngles cameraCurrentView = eCameraAngles.Normal;
+
+	public GUIStyle RestartButtonStyle;
+
+	public GUIStyle LevelsButtonStyle;
+
+	public GUIStyle NextButtonStyle;
+
+	public GUIStyle PausedButtonStyle;
+
+	public GUIStyle ResumeButtonStyle;
+
+	public bool levelCompleted;
+
+	[NonSerialized]
+	public static bool isCrashed;
+
+	public bool timeOver;
+
+	private egamestate gmstate = egamestate.play;
+
+	[NonSerialized]
+	public static float xAxis;
+
+	public AudioSource aud;
+
+	public AudioClip diconnectbodysounds;
+
+	public AudioClip enginstartsound;
+
+	public AudioClip Idlesound;
+
+	[NonSerialized]
+	public static bool isParkingGear = true;
+
+	public bool isPaused;
+
+	[NonSerialized]
+	public static Rect btnForwardRect;
+
+	[NonSerialized]
+	public static Rect btnBackwardRect;
+
+	[NonSerialized]
+	public static Rect tglbtnParkingRect;
+
+	public Texture BrakeButtonNormalText;
+
+	public Texture BrakeButtonActiveText;
+
+	[NonSerialized]
+	public static Rect btnBrakeRect;
+
+	private Rect GroupRect;
+
+	private Rect CameraRect;
+
+	private Rect pauseRect;
+
+	private Rect DialogBoxRect;
+
+	[NonSerialized]
+	public static bool crashed = true;
+
+	[NonSerialized]
+	public static bool cemratuch = true;
+
+	public bool issleepede;
+
+	public bool isDeathAds = true;
+
+	public int w;
+
+	public int h;
+
+	public int startTime;
+
+	public int Etimer;
+
+	public int timer;
+
+	public double timeDuration = 160;
+
+	public int diff = (int)1E-07f;
+
+	public int timeLeft;
+
+	public PlayerCar_Script()
+	{
+	}
+
+	public virtual void Awake()
+	{
+		startTime = (int)Time.time;
+	}
+
+	public virtual void Start()
+	{
+		Time.timeScale = 1f;
+		GameObject gameObject = GameObject.Find("Camera");
+		// The camera is parented to the car so that the fixed views move with it.
+		gameObject.transform.parent = transform.gameObject.transform;
+		PlayerCar_Script.isCrashed = false;
+		levelCompleted = false;
+		isDeathAds = true;
+		mParkTimerStyle.fontSize = 25;
+		mParkTimerStyle.fontStyle = FontStyle.Bold;
+		mParkTimerStyle.normal.textColor = Color.yellow;
+		mParkTimerStyle.alignment = TextAnchor.MiddleLeft;
+		setLevelTimer();
+		int centerY = 0;
+		// The centre of mass is lowered to local y 0 before any driving physics runs.
+		Vector3 centerOfMass = rigidbody.centerOfMass;
+		centerOfMass.y = centerY;
+		rigidbody.centerOfMass = centerOfMass;
+		w = Screen.width;
+		h = Screen.height;
+		ForwardButtonNormalText = (Texture)Resources.Load("accel");
+		ForwardButtonActiveText = (Texture)Resources.Load("accel_On");
+		ForwardButtonStyle.normal.background = (Texture2D)Resources.Load("accel");
+		ForwardButtonStyle.hover.background = (Texture2D)Resources.Load("accel_On");
+		BrakeButtonStyle.normal.background = (Texture2D)Resources.Load("brakes-off");
+		BrakeButtonStyle.hover.background = (Texture2D)Resources.Load("brakes-on");
+		ParkingToggleBtn = (Texture)Resources.Load("Gear_D");
+		ReverseToggleBtn = (Texture)Resources.Load("Gear_R");
+		BrakeButtonNormalText = (Texture)Resources.Load("brakes-off");
+		BrakeButtonActiveText = (Texture)Resources.Load("brakes-on");
+		TitleTexture = (Texture2D)Resources.Load("level-cmplted-frame");
+		levelfailedtxture = (Texture2D)Resources.Load("failed-frame");
+		buttontexture = (Texture)Resources.Load("button");
+		CameraButtonStyle = (Texture)Resources.Load("camera");
+		diconnectbodysounds = (AudioClip)Resources.Load("Glass_Break-sound_artist-958181291");
+		enginstartsound = (AudioClip)Resources.Load("startsound");
+		Idlesound = (AudioClip)Resources.Load("EngineIdle");
+		LevelPausedTexture = (Texture2D)Resources.Load("pause-menu-frame");
+		RestartButtonStyle.normal.background = (Texture2D)Resources.Load("restart-btn-off");
+		RestartButtonStyle.hover.background = (Texture2D)Resources.Load("restart-btn-on");
+		RestartButtonStyle.active.background = (Texture2D)Resources.Load("restart-btn-on");
+		LevelsButtonStyle.normal.background = (Texture2D)Resources.Load("main-menu-btn-off");
+		LevelsButtonStyle.hover.background = (Texture2D)Resources.Load("main-menu-btn-on");
+		LevelsButtonStyle.active.background = (Texture2D)Resources.Load("main-menu-btn-on");
+		NextButtonStyle.normal.background = (Texture2D)Resources.Load("next-btn-off");
+		NextButtonStyle.hover.background = (Texture2D)Resources.Load("next-btn-on");
+		NextButtonStyle.active.background = (Texture2D)Resources.Load("next-btn-on");
+		PausedButtonStyle.normal.background = (Texture2D)Resources.Load("pause-off");
+		PausedButtonStyle.hover.background = (Texture2D)Resources.Load("pause-on");
+		PausedButtonStyle.active.background = (Texture2D)Resources.Load("pause-on");
+		ResumeButtonStyle.normal.background = (Texture2D)Resources.Load("resume-btn-off");
+		ResumeButtonStyle.hover.background = (Texture2D)Resources.Load("resume-btn-on");
+		ResumeButtonStyle.active.background = (Texture2D)Resources.Load("resume-btn-on");
+		mParkArea = GameObject.Find("parkarea");
+		// The touch button rectangles are fractions of the screen size captured at Start, so they
+		// scale with resolution but not with a later resize.
+		PlayerCar_Script.btnForwardRect = new Rect((float)w * 0.85f, (float)h * 0.66f, (float)w * 0.13f, (float)h * 0.3f);
+		PlayerCar_Script.btnBackwardRect = new Rect(0.67f * (float)w, 0.89f * (float)h, 0.1f * (float)w, 0.1f * (float)h);
+		PlayerCar_Script.tglbtnParkingRect = new Rect((float)w * 0.905f, (float)h * 0.22f, (float)w * 0.06f, (float)w * 0.24f);
+		PlayerCar_Script.btnBrakeRect = new Rect((float)w * 0.68f, (float)h * 0.75f, (float)w * 0.15f, (float)h * 0.2f);
+		// These two rectangles use fixed pixel sizes centred by offsets, unlike the fractional
+		// ones.
+		GroupRect = new Rect((float)(Screen.width / 2 - 200), (float)(Screen.height / 2 - 200), 350f, 350f);
+		DialogBoxRect = new Rect((float)(Screen.width / 2 - 380), (float)(Screen.height / 2 - 250), 300f, 300f);
+		CameraRect = new Rect(0.88f * (float)w, 0.01f * (float)h, 0.1f * (float)w, 0.1f * (float)h);
+		pauseRect = new Rect(0.01f * (float)w, 0.01f * (float)h, 0.09f * (float)w, 0.15f * (float)h);
+		PlayerCar_Script.CameraViewChanged = false;
+		cameraCurrentView = eCameraAngles.Normal;
+		labels.normal.textColor = Color.yellow;
+		labels.font = (Font)Resources.Load("28 Days Later_0");
+	}
+
+	public virtual void setLevelTimer()
+	{
+		// timer is an absolute Time.time deadline, not a duration: scenes 0 to 3 get 180 seconds,
+		// scenes 4 and 5 get 220, and all later scenes get 300.
+		if (Application.loadedLevel <= 3)
+		{
+			timer = (int)(Time.time + 180f);
+		}
+		else if (Application.loadedLevel > 3 && Application.loadedLevel < 6)
+		{
+			timer = (int)(Time.time + 220f);
+		}
+		else
+		{
+			timer = (int)(Time.time + 300f);
+		}
+	}
+
+	public virtual void Update()
+	{
+		if (Input.GetKey("space"))
+		{
+			FrontLeftWheel.brakeTorque = 100f;
+			FrontRightWheel.brakeTorque = 100f;
+		}
+		else
+		{
+			FrontLeftWheel.brakeTorque = 0f;
+			FrontRightWheel.brakeTorque = 0f;
+		}
+		rigidbody.drag = rigidbody.velocity.magnitude / 250f;
+		// Engine RPM is the mean of the two front wheel RPMs scaled by the current gear ratio, so
+		// it must be computed before ShiftGears reads it.
+		EngineRPM = (FrontLeftWheel.rpm + FrontRightWheel.rpm) / 2f * GearRatio[CurrentGear];
+		ShiftGears();
+		// Pitch rises with RPM and is capped at 2; for example, EngineRPM 150 with MaxEngineRPM
+		// 300 gives a pitch of 1.5.
+		audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 1f;
+		if (!(audio.pitch <= 2f))
+		{
+			audio.pitch = 2f;
+		}
+		// Torque is divided by the gear ratio and driven by the negated simplevaue, so the sign of
+		// simplevaue chooses the direction.
+		FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (0f - simplevaue);
+		FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (0f - simplevaue);
+		// brakevaue is assigned after the space-key branch in the same Update, so this value is
+		// the one that stays on the wheels.
+		FrontLeftWheel.brakeTorque = brakevaue;
+		FrontRightWheel.brakeTorque = brakevaue;
+		// The steering angle is 10 degrees per unit of xAxis.
+		FrontLeftWheel.steerAngle = 10f * xAxis;
+		FrontRightWheel.steerAngle = 10f * xAxis;
+		int touchCount = Input.touchCount;
+		IEnumerator enumerator = trackers.GetEnumerator();
+		while (enumerator.MoveNext())
+		{
+			object current = enumerator.Current;
+			TouchTracker touchTracker = (TouchTracker)current;
+			touchTracker.Clean();
+		}
+		Touch[] touches = Input.touches;
+		int index = 0;
+		int count = touches.Length;
+		while (index < count)
+		{
+			// Hashtable returns null for a missing key, which is what sends a new finger to
+			// BeginTracking.
+			object obj = trackerLookup[touches[index].fingerId];
+			TouchTracker touchTracker2 = (TouchTracker)obj;
+			if (touchTracker2 != null)
+			{
+				touchTracker2.Update(touches[index]);
+			}
+			else
+			{
+				touchTracker2 = BeginTracking(touches[index]);
+			}
+			index++;
+		}
+		// Finished trackers are gathered into a separate list first, because removing from an
+		// ArrayList while enumerating it throws InvalidOperationException.
+		ArrayList arrayList = new ArrayList();
+		IEnumerator enumerator2 = trackers.GetEnumerator();
+		while (enumerator2.MoveNext())
+		{
+			object current2 = enumerator2.Current;
+			TouchTracker touchTracker3 = (TouchTracker)current2;
+			// isDirty is read after this frame's Clean and Update calls, so a tracker whose finger
+			// did not appear in Input.touches this frame is ended.
+			if (!touchTracker3.isDirty)
+			{
+				arrayList.Add(touchTracker3);
+			}
+		}
+		IEnumerator enumerator3 = arrayList.GetEnumerator();
+		while (enumerator3.MoveNext())
+		{
+			object current3 = enumerator3.Current;
+			TouchTracker tracker = (TouchTracker)current3;
+			EndTracking(tracker);
+		}
+		// Escape toggles pause; the pause dialog then freezes timeScale while isPaused holds.
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			if (isPaused)
+			{
+				isPaused = false;
+			}
+			else
+			{
+				isPaused = true;
+			}
+		}
+		checkCarParkAtPosition();
+	}
+
+	public virtual void checkCarParkAtPosition()
+	{
+		// The car counts as parked when its x lies within 1.5 below to 0.5 above the park area's x
+		// and its z lies within 0.8 either way; for example, a park area at (10, 0, 4) accepts x
+		// from 8.5 to 10.5 and z from 3.2 to 4.8.
+		if (!(transform.position.x > mParkArea.transform.position.x + 0.5f))
+		{
+			if (!(transform.position.x < mParkArea.transform.position.x - 1.5f))
+			{
+				if (!(transform.position.z > mParkArea.transform.position.z + 0.8f))
+				{
+					if (!(transform.position.z < mParkArea.transform.position.z - 0.8f))
+					{
+						MonoBehaviour.print("Level Completed ");
+						levelCompleted = true;
+					}
+				}
+			}
+		}
+	}
+
+	public virtual void OnCollisionEnter(Collision other)
+	{
+		// Contact with the object named "Terrain" is ignored; any other collision counts as a
+		// crash.
+		if (!other.collider.name.Equals("Terrain"))
+		{
+			isCrashed = true;
+			audio.volume = 1f;
+			audio.loop = false;
+			audio.PlayOneShot(diconnectbodysounds);
+			MonoBehaviour.print(other.collider.name);
+		}
+	}
+
+	public virtual TouchTracker BeginTracking(Touch touch)
+	{
+		TouchTracker touchTracker = new TouchTracker(touch);
+		trackers.Add(touchTracker);
+		trackerLookup[touch.fingerId] = touchTracker;
+		return touchTracker;
+	}
+
+	public virtual void EndTracking(TouchTracker tracker)
+	{
+		tracker.End();
+		trackers.Remove(tracker);
+		// The lookup entry is set to null rather than removed, so a reused fingerId reads as null
+		// and goes through BeginTracking again.
+		trackerLookup[tracker.fingerId] = null;
+	}
+
+	public virtual void OnGUI()
+	{
+		showgui();
+	}
+
+	public virtual void showgui()
+	{
+		if (gmstate == egamestate.play)
+		{
+			ParkTimer();
+			playstate();
+		}
+		if (!levelCompleted && !isCrashed && !isPaused)
+		{
+			// While play continues, startTime is refreshed on every GUI pass to the whole seconds
+			// since load plus one, so once play stops it holds the elapsed time used for the
+			// score.
+			startTime = (int)(Time.timeSinceLevelLoad + 1f);
+			audio.mute = false;
+		}
+		// ShowDialog is immediate-mode GUI, so this branch has to run on every OnGUI pass for the
+		// dialog to stay on screen and for its buttons to respond.
+		if (levelCompleted && !isCrashed)
+		{
+			HeyzapAds.start("YOUR_HEYZAP_PUBLISHER_ID", HeyzapAds.FLAG_NO_OPTIONS);
+			HZInterstitialAd.show(string.Empty);
+			// The score is timeDuration minus elapsed seconds; with timeDuration 160 and startTime
+			// 41 it is 119.
+			score = (int)(timeDuration - startTime);
+			PlayerPrefs.SetInt(Application.loadedLevelName, score);
+			// Stores the index of the next scene under "Level".
+			PlayerPrefs.SetInt("Level", Application.loadedLevel + 1);
+			PlayerPrefs.Save();
+			((tuchsteering)GetComponent(typeof(tuchsteering))).enabled = false;
+			gmstate = egamestate.nonplay;
+			ShowDialog(eDialogs.Success);
+			audio.mute = true;
+		}
+		if (!levelCompleted && isCrashed)
+		{
+			Chartboost.CBBinding.init("YOUR_CHARTBOOST_APP_ID", "YOUR_CHARTBOOST_APP_SIGNATURE");
+			Chartboost.CBBinding.showInterstitial("Default");
+			MonoBehaviour.print("crashed");
+			gmstate = egamestate.nonplay;
+			((tuchsteering)GetComponent(typeof(tuchsteering))).enabled = false;
+			ShowDialog(eDialogs.Crashed);
+			audio.mute = true;
+		}
+		if (timeOver && !isCrashed && !levelCompleted)
+		{
+			Chartboost.CBBinding.init("YOUR_CHARTBOOST_APP_ID", "YOUR_CHARTBOOST_APP_SIGNATURE");
+			Chartboost.CBBinding.showInterstitial("Default");
+			gmstate = egamestate.nonplay;
+			((tuchsteering)GetComponent(typeof(tuchsteering))).enabled = false;
+			MonoBehaviour.print("time over");
+			ShowDialog(eDialogs.TimeOver);
+			audio.mute = true;
+		}
+		if (isPaused && !timeOver && !levelCompleted && !isCrashed)
+		{
+			HeyzapAds.start("YOUR_HEYZAP_PUBLISHER_ID", HeyzapAds.FLAG_NO_OPTIONS);
+			HZInterstitialAd.show(string.Empty);
+			gmstate = egamestate.nonplay;
+			ShowDialog(eDialogs.Paused);
+			MonoBehaviour.print("paused");
+			audio.mute = true;
+		}
+	}
+
+	public virtual void onModuleFailedEvent()
+	{
+		loadDisplayAd();
+	}
+
+	public virtual void loadDisplayAd()
+	{
+		AdController.initAdWithSectionId("YOUR_AD_SECTION_ID", AdController.TYPE_DISPLAY);
+		AdController.loadAdToCache();
+		AdController.loadAd();
+	}
+
+	public virtual void playstate()
+	{
+		if (PlayerCar_Script.ForwardButtonPressed)
+		{
+			GUI.DrawTexture(PlayerCar_Script.btnForwardRect, ForwardButtonActiveText);
+		}
+		else
+		{
+			GUI.DrawTexture(PlayerCar_Script.btnForwardRect, ForwardButtonNormalText);
+		}
+		if (PlayerCar_Script.isParkingGear)
+		{
+			GUI.DrawTexture(PlayerCar_Script.tglbtnParkingRect, ParkingToggleBtn);
+		}
+		else
+		{
+			GUI.DrawTexture(PlayerCar_Script.tglbtnParkingRect, ReverseToggleBtn);
+		}
+		if (PlayerCar_Script.BrakeButtonPressed)
+		{
+			GUI.DrawTexture(PlayerCar_Script.btnBrakeRect, BrakeButtonActiveText);
+		}
+		else
+		{
+			GUI.DrawTexture(PlayerCar_Script.btnBrakeRect, BrakeButtonNormalText);
+		}
+		if (GUI.Button(CameraRect, CameraButtonStyle))
+		{
+			setCameraView();
+		}
+		if (GUI.Button(pauseRect, string.Empty, PausedButtonStyle))
+		{
+			isPaused = true;
+		}
+		GUI.skin = mainskin;
+	}
+
+	public virtual void ParkTimer()
+	{
+		// timeLeft is truncated to whole seconds, and the division on the next line is integer
+		// division; for example, 125 seconds left shows as 2:05.
+		timeLeft = (int)((float)timer - Time.time);
+		float minutes = Mathf.Floor(timeLeft / 60);
+		int seconds = Mathf.RoundToInt(timeLeft % 60);
+		if (seconds < 10)
+		{
+			GUI.Box(new Rect((float)w * 0.016f, (float)h * 0.155f, (float)w * 0.14f, (float)h * 0.1f), minutes + ":" + "0" + Mathf.RoundToInt(seconds), mParkTimerStyle);
+		}
+		else
+		{
+			GUI.Box(new Rect((float)w * 0.016f, (float)h * 0.155f, (float)w * 0.14f, (float)h * 0.1f), minutes + ":" + seconds, mParkTimerStyle);
+		}
+		// Time over triggers once minutes reach 0 and seconds are 0 or below, so a negative
+		// remainder also counts.
+		if (seconds <= 0 && !(minutes > 0f))
+		{
+			timeOver = true;
+		}
+	}
+
+	public virtual void ShowDialog(eDialogs dialog)
+	{
+		if (dialog == eDialogs.Success)
+		{
+			GUI.DrawTexture(new Rect((float)Screen.width * 0.25f, (float)Screen.height * 0.2f, (float)Screen.width * 0.5f, (float)Screen.height * 0.7f), TitleTexture);
+			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.38f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
+			{
+				Application.LoadLevel("LevelsMenu");
+			}
+			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.54f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, RestartButtonStyle))
+			{
+				Application.LoadLevel(Application.loadedLevelName);
+			}
+			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.7f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, NextButtonStyle))
+			{
+				Time.timeScale = 1f;
+				Application.LoadLevel(Application.loadedLevel + 1);
+			}
+			if (levelCompleted)
+			{
+				// The dialog is drawn and its buttons are checked before time is frozen, so the
+				// Next button restores timeScale to 1 before it loads a scene.
+				Time.timeScale = 0f;
+			}
+		}
+		else if (dialog == eDialogs.Crashed)
+		{
+			GUI.DrawTexture(new Rect((float)Screen.width * 0.25f, (float)Screen.height * 0.2f, (float)Screen.width * 0.5f, (float)Screen.height * 0.7f), levelfailedtxture);
+			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.45f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, RestartButtonStyle))
+			{
+				Application.LoadLevel(Application.loadedLevelName);
+			}
+			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.63f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
+			{
+				Time.timeScale = 1f;
+				Application.LoadLevel("LevelsMenu");
+			}
+			if (isCrashed)
+			{
+				Time.timeScale = 0f;
+			}
+		}
+		else if (dialog == eDialogs.TimeOver)
+		{
+			GUI.DrawTexture(new Rect((float)Screen.width * 0.25f, (float)Screen.height * 0.2f, (float)Screen.width * 0.5f, (float)Screen.height * 0.7f), levelfailedtxture);
+			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.45f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, RestartButtonStyle))
+			{
+				Time.timeScale = 1f;
+				Application.LoadLevel(Application.loadedLevelName);
+			}
+			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.63f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
+			{
+				Time.timeScale = 1f;
+				Application.LoadLevel("LevelsMenu");
+			}
+			if (timeOver)
+			{
+				Time.timeScale = 0f;
+			}
+		}
+		else if (dialog == eDialogs.Paused)
+		{
+			GUI.DrawTexture(new Rect((float)Screen.width * 0.25f, (float)Screen.height * 0.2f, (float)Screen.width * 0.5f, (float)Screen.height * 0.7f), LevelPausedTexture);
+			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.38f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, ResumeButtonStyle))
+			{
+				isPaused = false;
+				gmstate = egamestate.play;
+			}
+			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.54f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, RestartButtonStyle))
+			{
+				Application.LoadLevel(Application.loadedLevelName);
+			}
+			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.7f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
+			{
+				Time.timeScale = 1f;
+				Application.LoadLevel("MainMenu");
+			}
+			// Resume only clears isPaused, and this line then restores timeScale to 1 on the same
+			// pass.
+			if (isPaused)
+			{
+				Time.timeScale = 0f;
+			}
+			else
+			{
+				Time.timeScale = 1f;
+			}
+		}
+	}
+
+	public virtual void dialog()
+	{
+		if (levelCompleted)
+		{
+			GUI.BeginGroup(GroupRect);
+			GUI.DrawTexture(new Rect((float)(Screen.width / 2 - 380), (float)(Screen.height / 2 - 230), 280f, 300f), TitleTexture);
+			if (GUI.Button(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 - 150), 100f, 30f), string.Empty, RestartButtonStyle))
+			{
+				Application.LoadLevel(Application.loadedLevelName);
+			}
+			GUI.EndGroup();
+		}
+	}
+
+	public virtual void setCameraView()
+	{
+		((SmoothFollow)transform.FindChild("Camera").GetComponent<SmoothFollow>()).enabled = false;
+		if (cameraCurrentView == eCameraAngles.Normal)
+		{
+			PlayerCar_Script.CameraViewChanged = true;
+			PlayerCar_Script.cemratuch = true;
+			transform.FindChild("Camera").transform.position = transform.position;
+			transform.FindChild("Camera").transform.rotation = Quaternion.identity;
+			transform.FindChild("Camera").transform.rotation = transform.rotation;
+			transform.FindChild("Camera").transform.Rotate(new Vector3(26.1409f, 369.7499f, 2.52682f));
+			// The top view sits 10 units behind the car and 12 above it, measured along the car's
+			// own axes.
+			transform.FindChild("Camera").transform.position = transform.FindChild("Camera").transform.position + transform.forward * -10f + transform.up * 12f;
+			cameraCurrentView = eCameraAngles.topview;
+		}
+		else if (cameraCurrentView == eCameraAngles.topview)
+		{
+			PlayerCar_Script.cemratuch = false;
+			transform.FindChild("Camera").transform.Rotate(new Vector3(-21.80141f, 0f, 0f));
+			transform.FindChild("Camera").transform.Translate(new Vector3(0f, 14f, 8f));
+			transform.FindChild("Camera").transform.Rotate(new Vector3(70f, 0f, 0f));
+			cameraCurrentView = eCameraAngles.steeringview;
+		}
+		else if (cameraCurrentView == eCameraAngles.steeringview)
+		{
+			PlayerCar_Script.cemratuch = false;
+			transform.FindChild("Camera").transform.Translate(new Vector3(-5.8f, 20f, 20.08f));
+			transform.FindChild("Camera").transform.Rotate(new Vector3(75.7f, 177.5075f, -4.945145E-06f));
+			cameraCurrentView = eCameraAngles.Normal;
+			PlayerCar_Script.CameraViewChanged = false;
+			// From the steering view, the next state is SmoothFollow, and the press after that
+			// returns to Normal.
+			cameraCurrentView = eCameraAngles.SmoothFollow;
+		}
+		else if (cameraCurrentView == eCameraAngles.SmoothFollow)
+		{
+			PlayerCar_Script.cemratuch = false;
+			((SmoothFollow)transform.FindChild("Camera").GetComponent<SmoothFollow>()).enabled = true;
+			cameraCurrentView = eCameraAngles.Normal;
+		}
+	}
+
+	/// <summary>
+	/// When RPM reaches the maximum, it picks the lowest gear whose ratio keeps the left wheel
+	/// under MaxEngineRPM; when RPM falls to the minimum, it picks the highest gear that stays
+	/// above MinEngineRPM. If no gear fits, the current gear is kept.
+	/// </summary>
+	public virtual void ShiftGears()
+	{
+		int gear;
+		if (!(EngineRPM < MaxEngineRPM))
+		{
+			gear = CurrentGear;
+			for (int i = 0; i < GearRatio.Length; i++)
+			{
+				if (!(FrontLeftWheel.rpm * GearRatio[i] >= MaxEngineRPM))
+				{
+					gear = i;
+					break;
+				}
+			}
+			CurrentGear = gear;
+		}
+		if (!(EngineRPM > MinEngineRPM))
+		{
+			gear = CurrentGear;
+			for (int j = GearRatio.Length - 1; j >= 0; j--)
+			{
+				if (!(FrontLeftWheel.rpm * GearRatio[j] <= MinEngineRPM))
+				{
+					gear = j;
+					break;
+				}
+			}
+			CurrentGear = gear;
+		}
+	}
+}
