@@ -30,7 +30,7 @@ public class CrowController : MonoBehaviour {
 	void Start () {
 		
 		setBirdsCountAndMissedFires();
-		for (int i=0; i<BirdsCount; i++) 
+		for (int i=0; i<AppLevelData.BirdsCount; i++) 
 		{
 			
 			// Spawn points must exist as objects named "start_1".."start_15"; Random.Range on ints

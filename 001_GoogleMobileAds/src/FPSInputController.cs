@@ -72,6 +72,8 @@ public class FPSInputController : MonoBehaviour
         AppLevelData.UnlockLevels = PlayerPrefs.GetInt(AppLevelData.SelectedBirdTag);
 
 		AppLData.ShotPlayed = false;
+		// The name dialog opens until a player is registered on the leaderboard.
+		GamePlayerDialog = !PlayerPrefs.GetString (AppLevelData.PLAYER_EXISTS_KEY, "false").Equals ("true");
 		AppLData.SetPlayerPos (transform.position);
 		StartCoroutine (GetOverallBestScore ());
 
@@ -429,6 +431,9 @@ public class FPSInputController : MonoBehaviour
 			// value includes 20 per head shot. For example, 8 kills and 2 head shots compare 80
 			// but store 120.
 			int storedBestScore = PlayerPrefs.GetInt (AppLevelData.BEST_SCORE_KEY, 0);
+			// CreateScore reads BEST_SCORE_KEY before the write below, so it compares the score
+			// with the best stored before this level.
+			StartCoroutine (CreateScore ());
 			if(levelScore > storedBestScore)
 			{
 				PlayerPrefs.SetInt (AppLevelData.BEST_SCORE_KEY, AppLData.score + (HeadShots * 20));
@@ -437,9 +442,6 @@ public class FPSInputController : MonoBehaviour
 			// the same total (5 per head shot, 10 per accuracy point).
 			PlayerPrefs.SetInt(AppLevelData.COINS_KEY,(savedCoins + (HeadShots * 5) + (Accuracy * 10)));
 			PlayerPrefs.Save ();
-			// CreateScore reads BEST_SCORE_KEY after the write above, so this order decides
-			// whether the score is posted.
-			StartCoroutine (CreateScore ());
 			// Ticks every 0.3 s after a 2 s delay, first using up HeadShots and then Accuracy, so
 			// the displayed score and coins count up.
 			InvokeRepeating("HeadShotsBonus",2,0.3f);
@@ -550,13 +552,13 @@ public class FPSInputController : MonoBehaviour
 			int origCoins = PlayerPrefs.GetInt(AppLevelData.COINS_KEY,0);
 			int currentTopscore = AppLData.score;
 			int oldTopScore     = PlayerPrefs.GetInt (AppLevelData.BEST_SCORE_KEY, 0);
+			StartCoroutine (CreateScore ());
 			if(currentTopscore > oldTopScore)
 			{
 				PlayerPrefs.SetInt (AppLevelData.BEST_SCORE_KEY, AppLData.score + (HeadShots * 20));
 			}
 			PlayerPrefs.SetInt(AppLevelData.COINS_KEY,(origCoins + (HeadShots * 5) + (Accuracy * 10)));			
 			PlayerPrefs.Save ();
-			StartCoroutine (CreateScore ());					
 			InvokeRepeating("HeadShotsBonus",2,0.3f);
 		}
 		MainGUI.fontSize = 20;
@@ -660,8 +662,8 @@ public class FPSInputController : MonoBehaviour
 
 	private IEnumerator CreateScore()
 	{
-		// Only posts when the score beats the best score already stored. That value has just been
-		// rewritten with head-shot points, so this compares against the new value.
+		// Only posts when the score beats the best score already stored. The end dialogs start
+		// this before they rewrite that value with the new score and head-shot points.
 		if(PlayerPrefs.GetString (AppLevelData.PLAYER_EXISTS_KEY, "false").Equals ("true"))
 		{
 			String Name = PlayerPrefs.GetString(AppLevelData.PLAYER_NAME_KEY,string.Empty);

@@ -1,0 +1,5 @@
+public enum egamestate
+{
+	play,
+	nonplay
+}
