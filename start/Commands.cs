@@ -13,7 +13,7 @@ namespace Start
 	/// </summary>
 	public class Commands
 	{
-		private string scene;
+		private int loads;
 
 		public static Commands Begin(string scene, string prefsFile, bool online)
 		{
@@ -23,7 +23,7 @@ namespace Start
 			Scenes.Register();
 			Host.Load(scene);
 			Host.Frame();
-			return new Commands { scene = scene };
+			return new Commands { loads = Host.Loads };
 		}
 
 		public string Run(string line)
@@ -92,10 +92,10 @@ namespace Start
 		{
 			if (Host.QuitRequested)
 				return "quit";
-			if (Application.loadedLevelName == scene)
+			if (Host.Loads == loads)
 				return "";
-			scene = Application.loadedLevelName;
-			return "scene " + scene;
+			loads = Host.Loads;
+			return "scene " + Application.loadedLevelName;
 		}
 
 		public static string Look()

@@ -112,7 +112,7 @@ namespace Start
 			for (int i = 0; i < 6; i++)
 				Child("WayPoint" + (i + 1), wayPoints.transform, Around(i * 60, 10, 0) + new Vector3(0, 0, 40));
 			GameObject duck = new GameObject("Duck");
-			duck.transform.position = new Vector3(0, 0, 30);
+			duck.transform.position = new Vector3(0, 0, 65);
 			duck.AddComponent<Animation>();
 			duck.AddComponent<DuckScript>().WayPointGroup = wayPoints.transform;
 

@@ -15,6 +15,7 @@ public abstract class Play
 
 	protected void Begin(string scene, bool online = false)
 	{
+		UnityEngine.Random.seed = 1;
 		game = Commands.Begin(scene, null, online);
 	}
 

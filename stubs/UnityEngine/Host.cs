@@ -33,6 +33,9 @@ namespace StandIn
 		public static string ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static bool QuitRequested;
 
+		/// <summary>How many scenes were loaded, a reload counting too.</summary>
+		public static int Loads { get; internal set; }
+
 		/// <summary>The device's network: NotReachable until the start says otherwise.</summary>
 		public static iPhoneNetworkReachability Reachability
 		{
@@ -239,6 +242,7 @@ namespace StandIn
 		internal static void Load(int index)
 		{
 			Clear();
+			Host.Loads++;
 			Application.loadedLevel = index;
 			Application.loadedLevelName = Host.Scenes[index].Key;
 			Time.LevelLoaded();
@@ -339,7 +343,7 @@ namespace StandIn
 		{
 			for (Type type = source.GetType(); type != typeof(Component); type = type.BaseType)
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-					if (!field.IsNotSerialized)
+					if (!field.IsDefined(typeof(NonSerializedAttribute), false))
 					{
 						object value = field.GetValue(source);
 						if (value is GUIStyle)

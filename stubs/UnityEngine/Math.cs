@@ -293,7 +293,14 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		private static readonly System.Random random = new System.Random();
+		private static System.Random random = new System.Random();
+		private static int randomSeed;
+
+		public static int seed
+		{
+			get { return randomSeed; }
+			set { randomSeed = value; random = new System.Random(value); }
+		}
 
 		/// <summary>The maximum is excluded.</summary>
 		public static int Range(int min, int max)
