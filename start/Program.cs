@@ -30,7 +30,15 @@ namespace Start
 				string line;
 				while (!Host.QuitRequested && (line = System.Console.ReadLine()) != null)
 				{
-					string output = commands.Run(line);
+					string output;
+					try
+					{
+						output = commands.Run(line);
+					}
+					catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
+					{
+						output = "cannot do: " + line;
+					}
 					if (output.Length > 0)
 						System.Console.WriteLine(output);
 				}

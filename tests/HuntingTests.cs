@@ -65,6 +65,10 @@ public class HuntingTests : Play
 		Run("move 1 400 400");
 		Run("up 1");
 		Assert.Equal(10, GameObject.Find("Player").transform.rotation.eulerAngles.y, 3);
+		Run("key space");
+		Assert.True(GameObject.Find("Player").transform.position.y > 1.6f);
+		Run("wait 2");
+		Assert.Equal(1.6f, GameObject.Find("Player").transform.position.y);
 
 		Tap("ZoomOff");
 		Assert.True(Shows("FireOff"));

@@ -19,11 +19,11 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
+		/// <summary>Destroys a GameObject (the game destroys nothing else) after the frame, or t seconds later.</summary>
 		public static void Destroy(Object obj, float t = 0f)
 		{
-			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (go != null)
-				World.pendingDestroys.Add(new KeyValuePair<GameObject, float>(go, Time.time + t));
+			if (obj is GameObject)
+				World.pendingDestroys.Add(new KeyValuePair<GameObject, float>((GameObject)obj, Time.time + t));
 		}
 
 		/// <summary>
