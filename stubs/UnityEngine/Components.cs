@@ -26,7 +26,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
 		Space,
 		Escape
 	}
@@ -140,27 +139,18 @@ namespace UnityEngine
 		public bool mute;
 		public bool loop;
 		internal string lastPlayed;
-		private bool playing;
-
-		public bool isPlaying
-		{
-			get { return playing; }
-		}
 
 		public void Play()
 		{
-			playing = true;
 			lastPlayed = clip == null ? "(no clip)" : clip.name;
 		}
 
 		public void Pause()
 		{
-			playing = false;
 		}
 
 		public void Stop()
 		{
-			playing = false;
 		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
