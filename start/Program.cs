@@ -9,7 +9,8 @@ namespace Start
 	/// <summary>
 	/// Loads the scene named as the argument (MainMenu by default), keeps PlayerPrefs in
 	/// PlayerPrefs.txt and the player log in Player.log in the working directory, starts the
-	/// Scoreoid stand-in with the device online, and runs the commands read from standard input.
+	/// Scoreoid stand-in with its players in Scoreoid.txt there, sets the device online, and runs
+	/// the commands read from standard input.
 	/// </summary>
 	public static class Program
 	{
@@ -23,7 +24,7 @@ namespace Start
 			}
 			File.Delete("Player.log");
 			Host.LogFile = "Player.log";
-			using (new ScoreoidServer())
+			using (new ScoreoidServer("Scoreoid.txt"))
 			{
 				Commands commands = Commands.Begin(scene, "PlayerPrefs.txt", true);
 				System.Console.WriteLine("scene " + Application.loadedLevelName);

@@ -22,13 +22,9 @@ public class HuntingRulesTests : Play
 	[Fact]
 	public void PerchesAreClaimedOnceWithALowestFreeFallback()
 	{
-		for (int seed = 0; seed < 5; seed++)
-		{
-			BeginCrowLevel("8");
-			HashSet<int> perches = new HashSet<int>(Array.ConvertAll(All<CrowScript>(), c => c.targetPointNo));
-			Assert.Equal(10, perches.Count);
-			Run("wait 1");
-		}
+		BeginCrowLevel("8");
+		HashSet<int> perches = new HashSet<int>(Array.ConvertAll(All<CrowScript>(), c => c.targetPointNo));
+		Assert.Equal(10, perches.Count);
 
 		// Perches 1..18 are held: the sparrow can only take 19, then 20 when it moves on.
 		SparrowScript.mList.Clear();

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Net;
 using Scoreoid;
 using UnityEngine;
@@ -8,18 +9,25 @@ public class LeaderboardTests : Play
 	[Fact]
 	public void NameDialogRegistersThePlayerAndABetterScoreIsPosted()
 	{
-		using (new ScoreoidServer())
+		// Two starts in one directory: the player registers in the first and scores in the second.
+		string directory = Directory.CreateTempSubdirectory().FullName;
+		string prefs = Path.Combine(directory, "PlayerPrefs.txt"), players = Path.Combine(directory, "Scoreoid.txt");
+		AppLevelData.SelectedBirdTag = "Crow";
+		using (new ScoreoidServer(players))
 		{
-			AppLevelData.SelectedBirdTag = "Crow";
-			Begin("1", true);
+			Begin("1", true, prefs);
 			Assert.True(Shows("PopupNameBg"));
 			Run("type Hunter");
 			Tap("SubmitOff");
 			Assert.False(Shows("PopupNameBg"));
 			Assert.Equal("true", PlayerPrefs.GetString(AppLevelData.PLAYER_EXISTS_KEY));
 			Assert.Equal("Hunter", PlayerPrefs.GetString(AppLevelData.PLAYER_NAME_KEY));
-			Assert.False(LeaderBoards.GetPlayer("Hunter"));
-
+			PlayerPrefs.Save();
+		}
+		using (new ScoreoidServer(players))
+		{
+			Begin("1", true, prefs);
+			Assert.False(Shows("PopupNameBg"));
 			for (int i = 0; i < 5; i++)
 				ShootCrow();
 			Assert.Equal(50, LeaderBoards.GetBestScore());
@@ -32,6 +40,7 @@ public class LeaderboardTests : Play
 			Assert.True(Shows("GameOverBg") && Shows("50"));
 			Tap("MenuOff");
 		}
+		Directory.Delete(directory, true);
 	}
 
 	[Fact]

@@ -13,10 +13,10 @@ public abstract class Play
 {
 	protected Commands game;
 
-	protected void Begin(string scene, bool online = false)
+	protected void Begin(string scene, bool online = false, string prefsFile = null)
 	{
 		UnityEngine.Random.seed = 1;
-		game = Commands.Begin(scene, null, online);
+		game = Commands.Begin(scene, prefsFile, online);
 	}
 
 	protected string Run(string line)

@@ -15,7 +15,6 @@ public class LTRect
 
 public enum LeanTweenType
 {
-	linear,
 	easeOutQuad
 }
 

@@ -1,7 +1,8 @@
 // Stand-in for the Scoreoid leaderboard service: an HTTP server on a free loopback port that keeps
-// its players in memory and answers the five calls the game makes in XML. It registers the two
-// address prefixes that LeaderBoards names with WebRequest.RegisterPrefix, so that the game's
-// HTTPS requests reach this server over http on loopback with the same path and body.
+// its players in memory, or in a text file when it is given one, and answers the five calls the
+// game makes in XML. It registers the two address prefixes that LeaderBoards names with
+// WebRequest.RegisterPrefix, so that the game's HTTPS requests reach this server over http on
+// loopback with the same path and body.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -36,12 +37,25 @@ namespace Scoreoid
 		private static volatile ScoreoidServer current;
 		private readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
 		private readonly HttpListener listener = new HttpListener();
+		private readonly string file;
 
 		public int Port { get; private set; }
 
-		/// <summary>Starts serving; from now on the game's Scoreoid requests come to this server.</summary>
-		public ScoreoidServer()
+		/// <summary>Starts serving; from now on the game's Scoreoid requests come to this server. Given a file, it
+		/// reads its players from it, if it is there, and writes them to it after each change: a line a player,
+		/// with the name, the incremented score and the posted scores, separated by tabs.</summary>
+		public ScoreoidServer(string file = null)
 		{
+			this.file = file;
+			if (file != null && File.Exists(file))
+				foreach (string line in File.ReadAllLines(file))
+				{
+					string[] fields = line.Split('\t');
+					Player player = new Player { score = int.Parse(fields[1]) };
+					for (int i = 2; i < fields.Length; i++)
+						player.scores.Add(int.Parse(fields[i]));
+					players[fields[0]] = player;
+				}
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			Port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -100,6 +114,7 @@ namespace Scoreoid
 						if (player != null)
 							return new XElement("error", "A player with that username already exists");
 						players[name] = new Player();
+						Save();
 						return new XElement("success", "The player has been created");
 					case "/v1/getPlayer":
 						if (player == null)
@@ -112,11 +127,13 @@ namespace Scoreoid
 						if (player == null)
 							return new XElement("error", "Player not found");
 						player.scores.Add(int.Parse(form["score"]));
+						Save();
 						return new XElement("success", "The score has been saved");
 					case "/v1/incrementScore":
 						if (player == null)
 							return new XElement("error", "Player not found");
 						player.score += int.Parse(form["score"]);
+						Save();
 						return new XElement("success", "The score has been updated");
 					case "/v1/getGameTop":
 						if (form["field"] != "best_score")
@@ -128,6 +145,12 @@ namespace Scoreoid
 				}
 			}
 			return null;
+		}
+
+		private void Save()
+		{
+			if (file != null)
+				File.WriteAllLines(file, players.Select(p => p.Key + "\t" + p.Value.score + string.Concat(p.Value.scores.Select(score => "\t" + score))));
 		}
 
 		public void Dispose()

@@ -26,7 +26,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		Space,
 		Escape
 	}
 
@@ -230,8 +229,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 
 		public Transform transform
 		{
@@ -269,7 +266,7 @@ namespace UnityEngine
 					if (distance >= 0f && distance < nearest)
 					{
 						nearest = distance;
-						hitInfo = new RaycastHit { collider = collider, point = origin + direction * distance, distance = distance };
+						hitInfo = new RaycastHit { collider = collider };
 					}
 				}
 			return hitInfo.collider != null;
