@@ -83,11 +83,12 @@ public class ParkingTests : Play
 	public void ParkingInTheAreaCompletesTheLevel()
 	{
 		Begin("Parking");
-		Run("wait 10");
+		Run("wait 170");
 		Run("place Car 0 0.5 25");
 		Assert.True(Shows("level-cmplted-frame"));
-		Assert.Equal(160 - Car.startTime, PlayerPrefs.GetInt("Parking"));
-		Assert.InRange(Car.startTime, 10, 12);
+		// The score counts down from this level's 300 seconds.
+		Assert.Equal(300 - Car.startTime, PlayerPrefs.GetInt("Parking"));
+		Assert.InRange(Car.startTime, 170, 172);
 		Assert.Equal(13, PlayerPrefs.GetInt("Level"));
 		Assert.False(Car.GetComponent<tuchsteering>().enabled);
 		Assert.Equal(0f, Time.timeScale);
@@ -150,6 +151,10 @@ public class ParkingTests : Play
 		Assert.Equal(0f, Time.timeScale);
 		Tap("resume-btn-off");
 		Assert.False(Shows("pause-menu-frame"));
+		Assert.Equal(1f, Time.timeScale);
+		Run("key Escape");
+		Run("key Escape");
+		Assert.True(Shows("pause-off") && !Shows("pause-menu-frame"));
 		Assert.Equal(1f, Time.timeScale);
 		Tap("pause-off");
 		Assert.Equal("scene Parking", Tap("restart-btn-off"));

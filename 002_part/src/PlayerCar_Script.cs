@@ -256,18 +256,22 @@ public class PlayerCar_Script : MonoBehaviour
 	public virtual void setLevelTimer()
 	{
 		// timer is an absolute Time.time deadline, not a duration: scenes 0 to 3 get 180 seconds,
-		// scenes 4 and 5 get 220, and all later scenes get 300.
+		// scenes 4 and 5 get 220, and all later scenes get 300. timeDuration, the score's base,
+		// is set to that limit.
 		if (Application.loadedLevel <= 3)
 		{
 			timer = (int)(Time.time + 180f);
+			timeDuration = 180;
 		}
 		else if (Application.loadedLevel > 3 && Application.loadedLevel < 6)
 		{
 			timer = (int)(Time.time + 220f);
+			timeDuration = 220;
 		}
 		else
 		{
 			timer = (int)(Time.time + 300f);
+			timeDuration = 300;
 		}
 	}
 
@@ -299,10 +303,9 @@ public class PlayerCar_Script : MonoBehaviour
 		// simplevaue chooses the direction.
 		FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (0f - simplevaue);
 		FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (0f - simplevaue);
-		// brakevaue is assigned after the space-key branch in the same Update, so this value is
-		// the one that stays on the wheels.
-		FrontLeftWheel.brakeTorque = brakevaue;
-		FrontRightWheel.brakeTorque = brakevaue;
+		// brakevaue is added to the space-key brake set above, so either one brakes.
+		FrontLeftWheel.brakeTorque += brakevaue;
+		FrontRightWheel.brakeTorque += brakevaue;
 		// The steering angle is 10 degrees per unit of xAxis.
 		FrontLeftWheel.steerAngle = 10f * xAxis;
 		FrontRightWheel.steerAngle = 10f * xAxis;
@@ -355,12 +358,15 @@ public class PlayerCar_Script : MonoBehaviour
 			TouchTracker tracker = (TouchTracker)current3;
 			EndTracking(tracker);
 		}
-		// Escape toggles pause; the pause dialog then freezes timeScale while isPaused holds.
+		// Escape toggles pause; the pause dialog then freezes timeScale while isPaused holds, and
+		// a second Escape resumes as the Resume button does.
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			if (isPaused)
 			{
 				isPaused = false;
+				gmstate = egamestate.play;
+				Time.timeScale = 1f;
 			}
 			else
 			{
@@ -448,8 +454,8 @@ public class PlayerCar_Script : MonoBehaviour
 		{
 			HeyzapAds.start("YOUR_HEYZAP_PUBLISHER_ID", HeyzapAds.FLAG_NO_OPTIONS);
 			HZInterstitialAd.show(string.Empty);
-			// The score is timeDuration minus elapsed seconds; with timeDuration 160 and startTime
-			// 41 it is 119.
+			// The score is the level's time limit minus elapsed seconds; with 300 and startTime 41
+			// it is 259.
 			score = (int)(timeDuration - startTime);
 			PlayerPrefs.SetInt(Application.loadedLevelName, score);
 			// Stores the index of the next scene under "Level".
