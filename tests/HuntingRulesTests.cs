@@ -49,13 +49,13 @@ public class HuntingRulesTests : Play
 		for (int i = 0; i < 10; i++)
 			Fire();
 		Assert.True(Shows("GameOverBg"));
-		// |2 kills - 10 misses| of 5 birds.
-		Assert.True(Shows("160%") && Shows("20") && Shows("1") && Shows("2"));
-		Assert.Equal(5 + 1600, PlayerPrefs.GetInt(AppLevelData.COINS_KEY));
-		Assert.Equal(20 + 20, PlayerPrefs.GetInt(AppLevelData.BEST_SCORE_KEY));
-		Run("wait 52");
+		// More misses than kills give no accuracy and no accuracy coins.
+		Assert.True(Shows("0%") && Shows("20") && Shows("1") && Shows("2"));
+		Assert.Equal(5, PlayerPrefs.GetInt(AppLevelData.COINS_KEY));
+		Assert.Equal(20 + 10, PlayerPrefs.GetInt(AppLevelData.BEST_SCORE_KEY));
+		Run("wait 3");
 		Assert.Equal(30, AppLevelData.Instance.score);
-		Assert.Equal(1605, AppLevelData.Instance.coins);
+		Assert.Equal(5, AppLevelData.Instance.coins);
 		Assert.Equal("scene Levels", Tap("MenuOff"));
 	}
 

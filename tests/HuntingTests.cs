@@ -73,7 +73,11 @@ public class HuntingTests : Play
 		Tap("ZoomOff");
 		Assert.True(Shows("FireOff"));
 		Assert.Contains(Host.Drawn, d => d.kind == "VerticalSlider");
-		Assert.True(GameObject.Find("Camera").GetComponent<Camera>().fieldOfView < 60);
+		Camera camera = GameObject.Find("Camera").GetComponent<Camera>();
+		Assert.Equal(15, camera.fieldOfView, 3);
+		// Halfway down the slider is half the extra zoom.
+		Run("tap 1216 288");
+		Assert.Equal(20, camera.fieldOfView, 3);
 
 		CrowScript shot = ShootCrow();
 		Assert.True(shot.IsBulletHit);
@@ -113,7 +117,7 @@ public class HuntingTests : Play
 			Assert.Equal(2, PlayerPrefs.GetInt("Crow"));
 			Assert.True(Shows("5") && Shows("100%") && Shows("50"));
 			Assert.Equal(1000 + 5, PlayerPrefs.GetInt(AppLevelData.COINS_KEY));
-			Assert.Equal(50 + 20, PlayerPrefs.GetInt(AppLevelData.BEST_SCORE_KEY));
+			Assert.Equal(50 + 10, PlayerPrefs.GetInt(AppLevelData.BEST_SCORE_KEY));
 			Run("wait 3");
 			Assert.Equal(60, AppLevelData.Instance.score);
 			Assert.True(AppLevelData.Instance.coins > 5);

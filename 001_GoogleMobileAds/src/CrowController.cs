@@ -176,11 +176,12 @@ public class CrowController : MonoBehaviour {
 			}
 			else if(CrowScripts[i].IsBulletHit)
 			{
-				// Removing at i shifts the list, so the element that moves into slot i is skipped
-				// this pass.
+				// Removing at i shifts the list, so i steps back to take the crow that moves into
+				// slot i in this pass.
 				Birds.RemoveAt(i);
 				BirdsTargetList.Remove(CrowScripts[i].targetPointNo);
 				CrowScripts.RemoveAt(i);
+				i--;
 			}
 		}
 	}
@@ -248,6 +249,7 @@ public class CrowController : MonoBehaviour {
 				BirdsTargetList.Remove(CrowScripts[i].targetPointNo);
 				CrowScripts.RemoveAt(i);
 				Birds.RemoveAt(i);
+				i--;
 			}
 			
 			

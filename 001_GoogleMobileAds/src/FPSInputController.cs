@@ -180,7 +180,7 @@ public class FPSInputController : MonoBehaviour
 
     void Update()
     {
-		if (!GameOver && !LevelFailedDialog)
+		if (!GameOver && !LevelFailedDialog && !LevelCompletedDialog)
         {
 
             Vector2 v2dir = touchMove.OnDragDirection();
@@ -220,8 +220,8 @@ public class FPSInputController : MonoBehaviour
                     gunHanddle.Zoom();
             }
 
-            // This runs every frame while the condition holds, so the PlayerPrefs write repeats
-            // until the scene changes.
+            // This runs once: the completed dialog then stops this input block, so shots at the
+            // dialog are not counted as misses.
             if(AppLData.Killed == AppLevelData.BirdsCount)
 			{
 				// Scene names must be plain integers, because int.Parse throws on any other level
@@ -332,10 +332,10 @@ public class FPSInputController : MonoBehaviour
 
 		if (ShowZoomSlider) {
 			GUI.skin = SliderSkin;
-			// The slider runs from 1 at the top to 0 at the bottom, and the int cast means
-			// ZoomAdjust only ever sees 0 or 1. It starts from 3.0.
+			// The slider runs from 1 at the top to 0 at the bottom, and ZoomAdjust takes any value
+			// between. It starts from 3.0.
 			vSliderValue = GUI.VerticalSlider (new Rect (w * 0.9f, h * 0.3f, w * 0.1f, h * 0.2f), vSliderValue, 1.0f, 0.0f);
-			gunHanddle.ZoomAdjust ((int)vSliderValue);
+			gunHanddle.ZoomAdjust (vSliderValue);
 		}
 
 		if (GUI.Button (PauseRect, string.Empty, PauseBtnStyle)) {
@@ -426,17 +426,16 @@ public class FPSInputController : MonoBehaviour
 			AppLData.score = AppLData.Killed * 10;
 			AppLData.coins = 0;
 			int savedCoins      = PlayerPrefs.GetInt(AppLevelData.COINS_KEY,0);
-			int levelScore      = AppLData.score;
-			// The best-score check compares the base score without head shots, but the stored
-			// value includes 20 per head shot. For example, 8 kills and 2 head shots compare 80
-			// but store 120.
+			// The best score is judged and stored with the head-shot points that the dialog adds.
+			// For example, 8 kills and 2 head shots make 100.
+			int levelScore      = AppLData.score + (HeadShots * 10);
 			int storedBestScore = PlayerPrefs.GetInt (AppLevelData.BEST_SCORE_KEY, 0);
 			// CreateScore reads BEST_SCORE_KEY before the write below, so it compares the score
 			// with the best stored before this level.
 			StartCoroutine (CreateScore ());
 			if(levelScore > storedBestScore)
 			{
-				PlayerPrefs.SetInt (AppLevelData.BEST_SCORE_KEY, AppLData.score + (HeadShots * 20));
+				PlayerPrefs.SetInt (AppLevelData.BEST_SCORE_KEY, levelScore);
 			}
 			// Coins are granted in full here; HeadShotsBonus only animates AppLData.coins up to
 			// the same total (5 per head shot, 10 per accuracy point).
@@ -513,10 +512,9 @@ public class FPSInputController : MonoBehaviour
 		}
 		else
 		{
-			// Accuracy is (kills - misses) as a share of BirdsCount, with Math.Abs applied to the
-			// difference. For example, 8 kills, 2 misses and 10 birds give 60. More misses than
-			// kills still yields a positive value.
-			AppLData.Accuracy = (int)((Math.Abs((float)(AppLData.Killed - AppLevelData.Missed))/ AppLevelData.BirdsCount) * 100f) ;
+			// Accuracy is (kills - misses) as a share of BirdsCount. For example, 8 kills, 2 misses
+			// and 10 birds give 60. As many misses as kills, or more, give 0.
+			AppLData.Accuracy = (int)((Math.Max(0f, (float)(AppLData.Killed - AppLevelData.Missed))/ AppLevelData.BirdsCount) * 100f) ;
 		}
 		return AppLData.Accuracy;
 	}
@@ -550,12 +548,12 @@ public class FPSInputController : MonoBehaviour
 			AppLData.score = AppLData.Killed * 10;
 			AppLData.coins = 0;
 			int origCoins = PlayerPrefs.GetInt(AppLevelData.COINS_KEY,0);
-			int currentTopscore = AppLData.score;
+			int currentTopscore = AppLData.score + (HeadShots * 10);
 			int oldTopScore     = PlayerPrefs.GetInt (AppLevelData.BEST_SCORE_KEY, 0);
 			StartCoroutine (CreateScore ());
 			if(currentTopscore > oldTopScore)
 			{
-				PlayerPrefs.SetInt (AppLevelData.BEST_SCORE_KEY, AppLData.score + (HeadShots * 20));
+				PlayerPrefs.SetInt (AppLevelData.BEST_SCORE_KEY, currentTopscore);
 			}
 			PlayerPrefs.SetInt(AppLevelData.COINS_KEY,(origCoins + (HeadShots * 5) + (Accuracy * 10)));			
 			PlayerPrefs.Save ();

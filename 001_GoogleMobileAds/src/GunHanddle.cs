@@ -10,7 +10,7 @@ public class GunHanddle : MonoBehaviour
 
 	private Camera aimCamera;
 	private bool isZoomed;
-	private int zoomLevel;
+	private float zoomLevel;
 
 	void Start()
 	{
@@ -25,7 +25,7 @@ public class GunHanddle : MonoBehaviour
 	}
 
 	/// <summary>A higher level zooms further.</summary>
-	public void ZoomAdjust(int level)
+	public void ZoomAdjust(float level)
 	{
 		zoomLevel = level;
 		SetFieldOfView();

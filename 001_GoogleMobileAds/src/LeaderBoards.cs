@@ -31,7 +31,7 @@ public class LeaderBoards
 			SslPolicyErrors errors) {return(errors == SslPolicyErrors.None);};
 		
 		// Build request body
-		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+name;
+		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name);
 		string WebAddressUsed = "https://api.scoreoid.com/v1/createPlayer";
 		HttpWebRequest WebRequestManifest= (HttpWebRequest) WebRequest.Create(WebAddressUsed); 
 		// With keep-alive off and HTTP/1.0, each call opens and closes its own connection.
@@ -52,6 +52,7 @@ public class LeaderBoards
 		HttpWebResponse WebResponseManifest = (HttpWebResponse) WebRequestManifest.GetResponse(); 
 		// capture response
 		string JsonResponse = new StreamReader(WebResponseManifest.GetResponseStream()).ReadToEnd();
+		WebResponseManifest.Close();
 		
 		
 		// Read XML response
@@ -78,7 +79,7 @@ public class LeaderBoards
 			SslPolicyErrors errors) {return(errors == SslPolicyErrors.None);};
 		
 		// Build request body
-		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+name;
+		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name);
 		string WebAddressUsed = "https://api.scoreoid.com/v1/getPlayer";
 		Debug.Log(WebAddressUsed);
 		HttpWebRequest WebRequestManifest= (HttpWebRequest) WebRequest.Create(WebAddressUsed); 
@@ -96,6 +97,7 @@ public class LeaderBoards
 		Stream s = WebResponseManifest.GetResponseStream();
 		// capture response
 		string JsonResponse = new StreamReader(s).ReadToEnd();
+		WebResponseManifest.Close();
 		
 		// Read XML response
 		XmlDocument xmlResults = new XmlDocument();
@@ -122,7 +124,7 @@ public class LeaderBoards
 			SslPolicyErrors errors) {return(errors == SslPolicyErrors.None);};
 		
 		// Build request body
-		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+name+"&score="+score;
+		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name)+"&score="+score;
 		// This call uses a different host and path form from the other calls, so change it on its
 		// own when moving endpoints.
 		string WebAddressUsed = "https://www.scoreoid.com/api/createScore";
@@ -139,6 +141,7 @@ public class LeaderBoards
 		
 		// capture response
 		HttpWebResponse WebResponseManifest = (HttpWebResponse) WebRequestManifest.GetResponse();
+		WebResponseManifest.Close();
 		
 	}
 	
@@ -150,7 +153,7 @@ public class LeaderBoards
 			SslPolicyErrors errors) {return(errors == SslPolicyErrors.None);};
 		
 		// Build request body
-		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+name+"&score="+score;
+		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name)+"&score="+score;
 		string WebAddressUsed = "https://api.scoreoid.com/v1/incrementScore";
 		HttpWebRequest WebRequestManifest= (HttpWebRequest) WebRequest.Create(WebAddressUsed); 
 		WebRequestManifest.KeepAlive = false; 
@@ -165,6 +168,7 @@ public class LeaderBoards
 		
 		// capture response
 		HttpWebResponse WebResponseManifest = (HttpWebResponse) WebRequestManifest.GetResponse();
+		WebResponseManifest.Close();
 		
 	}
 	
@@ -197,6 +201,7 @@ public class LeaderBoards
 		Stream s = WebResponseManifest.GetResponseStream();
 		// capture response
 		string JsonResponse = new StreamReader(s).ReadToEnd();
+		WebResponseManifest.Close();
 		
 		// Read XML response
 		XmlDocument xmlResults = new XmlDocument();

@@ -148,10 +148,13 @@ public class SparrowScript : MonoBehaviour
 				if (Vector3.Distance (targetPosition, transform.position) < 4f) {
 			
 						if (Application.loadedLevel == 9) {
+								last_rand = rand;
 								resetTarget ();
+								mList.Remove (last_rand);
 								return;
 						}
 						if (Application.loadedLevel == 8) {
+								mList.Remove (rand);
 								GameObject.Destroy (transform.gameObject, 1f);
 								return;
 						}

@@ -161,6 +161,9 @@ namespace StandIn
 			WheelCollider wheel = go.GetComponent<WheelCollider>();
 			if (wheel != null)
 				line += string.Format(CultureInfo.InvariantCulture, " motorTorque {0:0.##} brakeTorque {1:0.##} steerAngle {2:0.##} rpm {3:0.##}", wheel.motorTorque, wheel.brakeTorque, wheel.steerAngle, wheel.rpm);
+			Camera camera = go.GetComponent<Camera>();
+			if (camera != null)
+				line += string.Format(CultureInfo.InvariantCulture, " fieldOfView {0:0.##}", camera.fieldOfView);
 			return line;
 		}
 
