@@ -1,8 +1,6 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
-[Serializable]
 public class PlayerCar_Script : MonoBehaviour
 {
 	private GameObject mParkArea;
@@ -17,7 +15,6 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public int score;
 
-	[NonSerialized]
 	public static bool TrailerParked;
 
 	public ArrayList trackers = new ArrayList();
@@ -32,10 +29,8 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public Texture Starttexture;
 
-	[NonSerialized]
 	public static float simplevaue;
 
-	[NonSerialized]
 	public static float brakevaue;
 
 	private float EngineRPM;
@@ -54,13 +49,10 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public Texture ForwardButtonActiveText;
 
-	[NonSerialized]
 	public static bool ForwardButtonPressed;
 
-	[NonSerialized]
 	public static bool BackwardButtonPressed;
 
-	[NonSerialized]
 	public static bool BrakeButtonPressed;
 
 	public Texture2D TitleTexture;
@@ -77,7 +69,6 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public Texture CameraButtonStyle;
 
-	[NonSerialized]
 	public static bool CameraViewChanged;
 
 	private bool doWindow0 = false;
@@ -98,14 +89,12 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public bool levelCompleted;
 
-	[NonSerialized]
 	public static bool isCrashed;
 
 	public bool timeOver;
 
 	private egamestate gmstate = egamestate.play;
 
-	[NonSerialized]
 	public static float xAxis;
 
 	public AudioSource aud;
@@ -116,25 +105,20 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public AudioClip Idlesound;
 
-	[NonSerialized]
 	public static bool isParkingGear = true;
 
 	public bool isPaused;
 
-	[NonSerialized]
 	public static Rect btnForwardRect;
 
-	[NonSerialized]
 	public static Rect btnBackwardRect;
 
-	[NonSerialized]
 	public static Rect tglbtnParkingRect;
 
 	public Texture BrakeButtonNormalText;
 
 	public Texture BrakeButtonActiveText;
 
-	[NonSerialized]
 	public static Rect btnBrakeRect;
 
 	private Rect GroupRect;
@@ -145,10 +129,8 @@ public class PlayerCar_Script : MonoBehaviour
 
 	private Rect DialogBoxRect;
 
-	[NonSerialized]
 	public static bool crashed = true;
 
-	[NonSerialized]
 	public static bool cemratuch = true;
 
 	public bool issleepede;
@@ -171,10 +153,6 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public int timeLeft;
 
-	public PlayerCar_Script()
-	{
-	}
-
 	public virtual void Awake()
 	{
 		startTime = (int)Time.time;
@@ -186,7 +164,7 @@ public class PlayerCar_Script : MonoBehaviour
 		GameObject gameObject = GameObject.Find("Camera");
 		// The camera is parented to the car so that the fixed views move with it.
 		gameObject.transform.parent = transform.gameObject.transform;
-		PlayerCar_Script.isCrashed = false;
+		isCrashed = false;
 		levelCompleted = false;
 		isDeathAds = true;
 		mParkTimerStyle.fontSize = 25;
@@ -237,17 +215,17 @@ public class PlayerCar_Script : MonoBehaviour
 		mParkArea = GameObject.Find("parkarea");
 		// The touch button rectangles are fractions of the screen size captured at Start, so they
 		// scale with resolution but not with a later resize.
-		PlayerCar_Script.btnForwardRect = new Rect((float)w * 0.85f, (float)h * 0.66f, (float)w * 0.13f, (float)h * 0.3f);
-		PlayerCar_Script.btnBackwardRect = new Rect(0.67f * (float)w, 0.89f * (float)h, 0.1f * (float)w, 0.1f * (float)h);
-		PlayerCar_Script.tglbtnParkingRect = new Rect((float)w * 0.905f, (float)h * 0.22f, (float)w * 0.06f, (float)w * 0.24f);
-		PlayerCar_Script.btnBrakeRect = new Rect((float)w * 0.68f, (float)h * 0.75f, (float)w * 0.15f, (float)h * 0.2f);
+		btnForwardRect = new Rect(w * 0.85f, h * 0.66f, w * 0.13f, h * 0.3f);
+		btnBackwardRect = new Rect(0.67f * w, 0.89f * h, 0.1f * w, 0.1f * h);
+		tglbtnParkingRect = new Rect(w * 0.905f, h * 0.22f, w * 0.06f, w * 0.24f);
+		btnBrakeRect = new Rect(w * 0.68f, h * 0.75f, w * 0.15f, h * 0.2f);
 		// These two rectangles use fixed pixel sizes centred by offsets, unlike the fractional
 		// ones.
-		GroupRect = new Rect((float)(Screen.width / 2 - 200), (float)(Screen.height / 2 - 200), 350f, 350f);
-		DialogBoxRect = new Rect((float)(Screen.width / 2 - 380), (float)(Screen.height / 2 - 250), 300f, 300f);
-		CameraRect = new Rect(0.88f * (float)w, 0.01f * (float)h, 0.1f * (float)w, 0.1f * (float)h);
-		pauseRect = new Rect(0.01f * (float)w, 0.01f * (float)h, 0.09f * (float)w, 0.15f * (float)h);
-		PlayerCar_Script.CameraViewChanged = false;
+		GroupRect = new Rect(Screen.width / 2 - 200, Screen.height / 2 - 200, 350f, 350f);
+		DialogBoxRect = new Rect(Screen.width / 2 - 380, Screen.height / 2 - 250, 300f, 300f);
+		CameraRect = new Rect(0.88f * w, 0.01f * h, 0.1f * w, 0.1f * h);
+		pauseRect = new Rect(0.01f * w, 0.01f * h, 0.09f * w, 0.15f * h);
+		CameraViewChanged = false;
 		cameraCurrentView = eCameraAngles.Normal;
 		labels.normal.textColor = Color.yellow;
 		labels.font = (Font)Resources.Load("28 Days Later_0");
@@ -389,7 +367,7 @@ public class PlayerCar_Script : MonoBehaviour
 				{
 					if (!(transform.position.z < mParkArea.transform.position.z - 0.8f))
 					{
-						MonoBehaviour.print("Level Completed ");
+						print("Level Completed ");
 						levelCompleted = true;
 					}
 				}
@@ -407,7 +385,7 @@ public class PlayerCar_Script : MonoBehaviour
 			audio.volume = 1f;
 			audio.loop = false;
 			audio.PlayOneShot(diconnectbodysounds);
-			MonoBehaviour.print(other.collider.name);
+			print(other.collider.name);
 		}
 	}
 
@@ -470,7 +448,7 @@ public class PlayerCar_Script : MonoBehaviour
 		{
 			Chartboost.CBBinding.init("YOUR_CHARTBOOST_APP_ID", "YOUR_CHARTBOOST_APP_SIGNATURE");
 			Chartboost.CBBinding.showInterstitial("Default");
-			MonoBehaviour.print("crashed");
+			print("crashed");
 			gmstate = egamestate.nonplay;
 			((tuchsteering)GetComponent(typeof(tuchsteering))).enabled = false;
 			ShowDialog(eDialogs.Crashed);
@@ -482,7 +460,7 @@ public class PlayerCar_Script : MonoBehaviour
 			Chartboost.CBBinding.showInterstitial("Default");
 			gmstate = egamestate.nonplay;
 			((tuchsteering)GetComponent(typeof(tuchsteering))).enabled = false;
-			MonoBehaviour.print("time over");
+			print("time over");
 			ShowDialog(eDialogs.TimeOver);
 			audio.mute = true;
 		}
@@ -492,7 +470,7 @@ public class PlayerCar_Script : MonoBehaviour
 			HZInterstitialAd.show(string.Empty);
 			gmstate = egamestate.nonplay;
 			ShowDialog(eDialogs.Paused);
-			MonoBehaviour.print("paused");
+			print("paused");
 			audio.mute = true;
 		}
 	}
@@ -511,29 +489,29 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public virtual void playstate()
 	{
-		if (PlayerCar_Script.ForwardButtonPressed)
+		if (ForwardButtonPressed)
 		{
-			GUI.DrawTexture(PlayerCar_Script.btnForwardRect, ForwardButtonActiveText);
+			GUI.DrawTexture(btnForwardRect, ForwardButtonActiveText);
 		}
 		else
 		{
-			GUI.DrawTexture(PlayerCar_Script.btnForwardRect, ForwardButtonNormalText);
+			GUI.DrawTexture(btnForwardRect, ForwardButtonNormalText);
 		}
-		if (PlayerCar_Script.isParkingGear)
+		if (isParkingGear)
 		{
-			GUI.DrawTexture(PlayerCar_Script.tglbtnParkingRect, ParkingToggleBtn);
-		}
-		else
-		{
-			GUI.DrawTexture(PlayerCar_Script.tglbtnParkingRect, ReverseToggleBtn);
-		}
-		if (PlayerCar_Script.BrakeButtonPressed)
-		{
-			GUI.DrawTexture(PlayerCar_Script.btnBrakeRect, BrakeButtonActiveText);
+			GUI.DrawTexture(tglbtnParkingRect, ParkingToggleBtn);
 		}
 		else
 		{
-			GUI.DrawTexture(PlayerCar_Script.btnBrakeRect, BrakeButtonNormalText);
+			GUI.DrawTexture(tglbtnParkingRect, ReverseToggleBtn);
+		}
+		if (BrakeButtonPressed)
+		{
+			GUI.DrawTexture(btnBrakeRect, BrakeButtonActiveText);
+		}
+		else
+		{
+			GUI.DrawTexture(btnBrakeRect, BrakeButtonNormalText);
 		}
 		if (GUI.Button(CameraRect, CameraButtonStyle))
 		{
@@ -550,16 +528,16 @@ public class PlayerCar_Script : MonoBehaviour
 	{
 		// timeLeft is truncated to whole seconds, and the division on the next line is integer
 		// division; for example, 125 seconds left shows as 2:05.
-		timeLeft = (int)((float)timer - Time.time);
+		timeLeft = (int)(timer - Time.time);
 		float minutes = Mathf.Floor(timeLeft / 60);
-		int seconds = Mathf.RoundToInt(timeLeft % 60);
+		int seconds = timeLeft % 60;
 		if (seconds < 10)
 		{
-			GUI.Box(new Rect((float)w * 0.016f, (float)h * 0.155f, (float)w * 0.14f, (float)h * 0.1f), minutes + ":" + "0" + Mathf.RoundToInt(seconds), mParkTimerStyle);
+			GUI.Box(new Rect(w * 0.016f, h * 0.155f, w * 0.14f, h * 0.1f), minutes + ":" + "0" + seconds, mParkTimerStyle);
 		}
 		else
 		{
-			GUI.Box(new Rect((float)w * 0.016f, (float)h * 0.155f, (float)w * 0.14f, (float)h * 0.1f), minutes + ":" + seconds, mParkTimerStyle);
+			GUI.Box(new Rect(w * 0.016f, h * 0.155f, w * 0.14f, h * 0.1f), minutes + ":" + seconds, mParkTimerStyle);
 		}
 		// Time over triggers once minutes reach 0 and seconds are 0 or below, so a negative
 		// remainder also counts.
@@ -573,16 +551,16 @@ public class PlayerCar_Script : MonoBehaviour
 	{
 		if (dialog == eDialogs.Success)
 		{
-			GUI.DrawTexture(new Rect((float)Screen.width * 0.25f, (float)Screen.height * 0.2f, (float)Screen.width * 0.5f, (float)Screen.height * 0.7f), TitleTexture);
-			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.38f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
+			GUI.DrawTexture(new Rect(Screen.width * 0.25f, Screen.height * 0.2f, Screen.width * 0.5f, Screen.height * 0.7f), TitleTexture);
+			if (GUI.Button(new Rect(Screen.width * 0.39f, Screen.height * 0.38f, Screen.width * 0.23f, Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
 			{
 				Application.LoadLevel("LevelsMenu");
 			}
-			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.54f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, RestartButtonStyle))
+			if (GUI.Button(new Rect(Screen.width * 0.39f, Screen.height * 0.54f, Screen.width * 0.23f, Screen.height * 0.1f), string.Empty, RestartButtonStyle))
 			{
 				Application.LoadLevel(Application.loadedLevelName);
 			}
-			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.7f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, NextButtonStyle))
+			if (GUI.Button(new Rect(Screen.width * 0.39f, Screen.height * 0.7f, Screen.width * 0.23f, Screen.height * 0.1f), string.Empty, NextButtonStyle))
 			{
 				Time.timeScale = 1f;
 				Application.LoadLevel(Application.loadedLevel + 1);
@@ -596,12 +574,12 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		else if (dialog == eDialogs.Crashed)
 		{
-			GUI.DrawTexture(new Rect((float)Screen.width * 0.25f, (float)Screen.height * 0.2f, (float)Screen.width * 0.5f, (float)Screen.height * 0.7f), levelfailedtxture);
-			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.45f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, RestartButtonStyle))
+			GUI.DrawTexture(new Rect(Screen.width * 0.25f, Screen.height * 0.2f, Screen.width * 0.5f, Screen.height * 0.7f), levelfailedtxture);
+			if (GUI.Button(new Rect(Screen.width * 0.39f, Screen.height * 0.45f, Screen.width * 0.23f, Screen.height * 0.1f), string.Empty, RestartButtonStyle))
 			{
 				Application.LoadLevel(Application.loadedLevelName);
 			}
-			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.63f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
+			if (GUI.Button(new Rect(Screen.width * 0.39f, Screen.height * 0.63f, Screen.width * 0.23f, Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
 			{
 				Time.timeScale = 1f;
 				Application.LoadLevel("LevelsMenu");
@@ -613,13 +591,13 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		else if (dialog == eDialogs.TimeOver)
 		{
-			GUI.DrawTexture(new Rect((float)Screen.width * 0.25f, (float)Screen.height * 0.2f, (float)Screen.width * 0.5f, (float)Screen.height * 0.7f), levelfailedtxture);
-			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.45f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, RestartButtonStyle))
+			GUI.DrawTexture(new Rect(Screen.width * 0.25f, Screen.height * 0.2f, Screen.width * 0.5f, Screen.height * 0.7f), levelfailedtxture);
+			if (GUI.Button(new Rect(Screen.width * 0.39f, Screen.height * 0.45f, Screen.width * 0.23f, Screen.height * 0.1f), string.Empty, RestartButtonStyle))
 			{
 				Time.timeScale = 1f;
 				Application.LoadLevel(Application.loadedLevelName);
 			}
-			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.63f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
+			if (GUI.Button(new Rect(Screen.width * 0.39f, Screen.height * 0.63f, Screen.width * 0.23f, Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
 			{
 				Time.timeScale = 1f;
 				Application.LoadLevel("LevelsMenu");
@@ -631,17 +609,17 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		else if (dialog == eDialogs.Paused)
 		{
-			GUI.DrawTexture(new Rect((float)Screen.width * 0.25f, (float)Screen.height * 0.2f, (float)Screen.width * 0.5f, (float)Screen.height * 0.7f), LevelPausedTexture);
-			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.38f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, ResumeButtonStyle))
+			GUI.DrawTexture(new Rect(Screen.width * 0.25f, Screen.height * 0.2f, Screen.width * 0.5f, Screen.height * 0.7f), LevelPausedTexture);
+			if (GUI.Button(new Rect(Screen.width * 0.39f, Screen.height * 0.38f, Screen.width * 0.23f, Screen.height * 0.1f), string.Empty, ResumeButtonStyle))
 			{
 				isPaused = false;
 				gmstate = egamestate.play;
 			}
-			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.54f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, RestartButtonStyle))
+			if (GUI.Button(new Rect(Screen.width * 0.39f, Screen.height * 0.54f, Screen.width * 0.23f, Screen.height * 0.1f), string.Empty, RestartButtonStyle))
 			{
 				Application.LoadLevel(Application.loadedLevelName);
 			}
-			if (GUI.Button(new Rect((float)Screen.width * 0.39f, (float)Screen.height * 0.7f, (float)Screen.width * 0.23f, (float)Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
+			if (GUI.Button(new Rect(Screen.width * 0.39f, Screen.height * 0.7f, Screen.width * 0.23f, Screen.height * 0.1f), string.Empty, LevelsButtonStyle))
 			{
 				Time.timeScale = 1f;
 				Application.LoadLevel("MainMenu");
@@ -664,8 +642,8 @@ public class PlayerCar_Script : MonoBehaviour
 		if (levelCompleted)
 		{
 			GUI.BeginGroup(GroupRect);
-			GUI.DrawTexture(new Rect((float)(Screen.width / 2 - 380), (float)(Screen.height / 2 - 230), 280f, 300f), TitleTexture);
-			if (GUI.Button(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 - 150), 100f, 30f), string.Empty, RestartButtonStyle))
+			GUI.DrawTexture(new Rect(Screen.width / 2 - 380, Screen.height / 2 - 230, 280f, 300f), TitleTexture);
+			if (GUI.Button(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 150, 100f, 30f), string.Empty, RestartButtonStyle))
 			{
 				Application.LoadLevel(Application.loadedLevelName);
 			}
@@ -675,11 +653,11 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public virtual void setCameraView()
 	{
-		((SmoothFollow)transform.FindChild("Camera").GetComponent<SmoothFollow>()).enabled = false;
+		transform.FindChild("Camera").GetComponent<SmoothFollow>().enabled = false;
 		if (cameraCurrentView == eCameraAngles.Normal)
 		{
-			PlayerCar_Script.CameraViewChanged = true;
-			PlayerCar_Script.cemratuch = true;
+			CameraViewChanged = true;
+			cemratuch = true;
 			transform.FindChild("Camera").transform.position = transform.position;
 			transform.FindChild("Camera").transform.rotation = Quaternion.identity;
 			transform.FindChild("Camera").transform.rotation = transform.rotation;
@@ -691,7 +669,7 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		else if (cameraCurrentView == eCameraAngles.topview)
 		{
-			PlayerCar_Script.cemratuch = false;
+			cemratuch = false;
 			transform.FindChild("Camera").transform.Rotate(new Vector3(-21.80141f, 0f, 0f));
 			transform.FindChild("Camera").transform.Translate(new Vector3(0f, 14f, 8f));
 			transform.FindChild("Camera").transform.Rotate(new Vector3(70f, 0f, 0f));
@@ -699,19 +677,19 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		else if (cameraCurrentView == eCameraAngles.steeringview)
 		{
-			PlayerCar_Script.cemratuch = false;
+			cemratuch = false;
 			transform.FindChild("Camera").transform.Translate(new Vector3(-5.8f, 20f, 20.08f));
 			transform.FindChild("Camera").transform.Rotate(new Vector3(75.7f, 177.5075f, -4.945145E-06f));
 			cameraCurrentView = eCameraAngles.Normal;
-			PlayerCar_Script.CameraViewChanged = false;
+			CameraViewChanged = false;
 			// From the steering view, the next state is SmoothFollow, and the press after that
 			// returns to Normal.
 			cameraCurrentView = eCameraAngles.SmoothFollow;
 		}
 		else if (cameraCurrentView == eCameraAngles.SmoothFollow)
 		{
-			PlayerCar_Script.cemratuch = false;
-			((SmoothFollow)transform.FindChild("Camera").GetComponent<SmoothFollow>()).enabled = true;
+			cemratuch = false;
+			transform.FindChild("Camera").GetComponent<SmoothFollow>().enabled = true;
 			cameraCurrentView = eCameraAngles.Normal;
 		}
 	}
