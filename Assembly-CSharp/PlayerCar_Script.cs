@@ -161,9 +161,8 @@ public class PlayerCar_Script : MonoBehaviour
 	public virtual void Start()
 	{
 		Time.timeScale = 1f;
-		GameObject gameObject = GameObject.Find("Camera");
 		// The camera is parented to the car so that the fixed views move with it.
-		gameObject.transform.parent = transform.gameObject.transform;
+		GameObject.Find("Camera").transform.parent = transform;
 		isCrashed = false;
 		levelCompleted = false;
 		isDeathAds = true;
@@ -172,10 +171,9 @@ public class PlayerCar_Script : MonoBehaviour
 		mParkTimerStyle.normal.textColor = Color.yellow;
 		mParkTimerStyle.alignment = TextAnchor.MiddleLeft;
 		setLevelTimer();
-		int centerY = 0;
 		// The centre of mass is lowered to local y 0 before any driving physics runs.
 		Vector3 centerOfMass = rigidbody.centerOfMass;
-		centerOfMass.y = centerY;
+		centerOfMass.y = 0;
 		rigidbody.centerOfMass = centerOfMass;
 		w = Screen.width;
 		h = Screen.height;
@@ -273,7 +271,7 @@ public class PlayerCar_Script : MonoBehaviour
 		// Pitch rises with RPM and is capped at 2; for example, EngineRPM 150 with MaxEngineRPM
 		// 300 gives a pitch of 1.5.
 		audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 1f;
-		if (!(audio.pitch <= 2f))
+		if (audio.pitch > 2f)
 		{
 			audio.pitch = 2f;
 		}
@@ -287,53 +285,38 @@ public class PlayerCar_Script : MonoBehaviour
 		// The steering angle is 10 degrees per unit of xAxis.
 		FrontLeftWheel.steerAngle = 10f * xAxis;
 		FrontRightWheel.steerAngle = 10f * xAxis;
-		int touchCount = Input.touchCount;
-		IEnumerator enumerator = trackers.GetEnumerator();
-		while (enumerator.MoveNext())
+		foreach (TouchTracker touchTracker in trackers)
 		{
-			object current = enumerator.Current;
-			TouchTracker touchTracker = (TouchTracker)current;
 			touchTracker.Clean();
 		}
-		Touch[] touches = Input.touches;
-		int index = 0;
-		int count = touches.Length;
-		while (index < count)
+		foreach (Touch touch in Input.touches)
 		{
 			// Hashtable returns null for a missing key, which is what sends a new finger to
 			// BeginTracking.
-			object obj = trackerLookup[touches[index].fingerId];
-			TouchTracker touchTracker2 = (TouchTracker)obj;
-			if (touchTracker2 != null)
+			TouchTracker touchTracker = (TouchTracker)trackerLookup[touch.fingerId];
+			if (touchTracker != null)
 			{
-				touchTracker2.Update(touches[index]);
+				touchTracker.Update(touch);
 			}
 			else
 			{
-				touchTracker2 = BeginTracking(touches[index]);
+				BeginTracking(touch);
 			}
-			index++;
 		}
 		// Finished trackers are gathered into a separate list first, because removing from an
 		// ArrayList while enumerating it throws InvalidOperationException.
-		ArrayList arrayList = new ArrayList();
-		IEnumerator enumerator2 = trackers.GetEnumerator();
-		while (enumerator2.MoveNext())
+		ArrayList finishedTrackers = new ArrayList();
+		foreach (TouchTracker touchTracker in trackers)
 		{
-			object current2 = enumerator2.Current;
-			TouchTracker touchTracker3 = (TouchTracker)current2;
 			// isDirty is read after this frame's Clean and Update calls, so a tracker whose finger
 			// did not appear in Input.touches this frame is ended.
-			if (!touchTracker3.isDirty)
+			if (!touchTracker.isDirty)
 			{
-				arrayList.Add(touchTracker3);
+				finishedTrackers.Add(touchTracker);
 			}
 		}
-		IEnumerator enumerator3 = arrayList.GetEnumerator();
-		while (enumerator3.MoveNext())
+		foreach (TouchTracker tracker in finishedTrackers)
 		{
-			object current3 = enumerator3.Current;
-			TouchTracker tracker = (TouchTracker)current3;
 			EndTracking(tracker);
 		}
 		// Escape toggles pause; the pause dialog then freezes timeScale while isPaused holds, and
@@ -359,13 +342,13 @@ public class PlayerCar_Script : MonoBehaviour
 		// The car counts as parked when its x lies within 1.5 below to 0.5 above the park area's x
 		// and its z lies within 0.8 either way; for example, a park area at (10, 0, 4) accepts x
 		// from 8.5 to 10.5 and z from 3.2 to 4.8.
-		if (!(transform.position.x > mParkArea.transform.position.x + 0.5f))
+		if (transform.position.x <= mParkArea.transform.position.x + 0.5f)
 		{
-			if (!(transform.position.x < mParkArea.transform.position.x - 1.5f))
+			if (transform.position.x >= mParkArea.transform.position.x - 1.5f)
 			{
-				if (!(transform.position.z > mParkArea.transform.position.z + 0.8f))
+				if (transform.position.z <= mParkArea.transform.position.z + 0.8f)
 				{
-					if (!(transform.position.z < mParkArea.transform.position.z - 0.8f))
+					if (transform.position.z >= mParkArea.transform.position.z - 0.8f)
 					{
 						print("Level Completed ");
 						levelCompleted = true;
@@ -439,7 +422,7 @@ public class PlayerCar_Script : MonoBehaviour
 			// Stores the index of the next scene under "Level".
 			PlayerPrefs.SetInt("Level", Application.loadedLevel + 1);
 			PlayerPrefs.Save();
-			((tuchsteering)GetComponent(typeof(tuchsteering))).enabled = false;
+			GetComponent<tuchsteering>().enabled = false;
 			gmstate = egamestate.nonplay;
 			ShowDialog(eDialogs.Success);
 			audio.mute = true;
@@ -450,7 +433,7 @@ public class PlayerCar_Script : MonoBehaviour
 			Chartboost.CBBinding.showInterstitial("Default");
 			print("crashed");
 			gmstate = egamestate.nonplay;
-			((tuchsteering)GetComponent(typeof(tuchsteering))).enabled = false;
+			GetComponent<tuchsteering>().enabled = false;
 			ShowDialog(eDialogs.Crashed);
 			audio.mute = true;
 		}
@@ -459,7 +442,7 @@ public class PlayerCar_Script : MonoBehaviour
 			Chartboost.CBBinding.init("YOUR_CHARTBOOST_APP_ID", "YOUR_CHARTBOOST_APP_SIGNATURE");
 			Chartboost.CBBinding.showInterstitial("Default");
 			gmstate = egamestate.nonplay;
-			((tuchsteering)GetComponent(typeof(tuchsteering))).enabled = false;
+			GetComponent<tuchsteering>().enabled = false;
 			print("time over");
 			ShowDialog(eDialogs.TimeOver);
 			audio.mute = true;
@@ -541,7 +524,7 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		// Time over triggers once minutes reach 0 and seconds are 0 or below, so a negative
 		// remainder also counts.
-		if (seconds <= 0 && !(minutes > 0f))
+		if (seconds <= 0 && minutes <= 0f)
 		{
 			timeOver = true;
 		}
@@ -702,12 +685,12 @@ public class PlayerCar_Script : MonoBehaviour
 	public virtual void ShiftGears()
 	{
 		int gear;
-		if (!(EngineRPM < MaxEngineRPM))
+		if (EngineRPM >= MaxEngineRPM)
 		{
 			gear = CurrentGear;
 			for (int i = 0; i < GearRatio.Length; i++)
 			{
-				if (!(FrontLeftWheel.rpm * GearRatio[i] >= MaxEngineRPM))
+				if (FrontLeftWheel.rpm * GearRatio[i] < MaxEngineRPM)
 				{
 					gear = i;
 					break;
@@ -715,12 +698,12 @@ public class PlayerCar_Script : MonoBehaviour
 			}
 			CurrentGear = gear;
 		}
-		if (!(EngineRPM > MinEngineRPM))
+		if (EngineRPM <= MinEngineRPM)
 		{
 			gear = CurrentGear;
 			for (int j = GearRatio.Length - 1; j >= 0; j--)
 			{
-				if (!(FrontLeftWheel.rpm * GearRatio[j] <= MinEngineRPM))
+				if (FrontLeftWheel.rpm * GearRatio[j] > MinEngineRPM)
 				{
 					gear = j;
 					break;
