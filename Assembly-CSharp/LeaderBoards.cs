@@ -31,7 +31,7 @@ public class LeaderBoards
 			SslPolicyErrors errors) {return(errors == SslPolicyErrors.None);};
 		
 		// Build request body
-		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name);
+		string PostBody = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name);
 		string WebAddressUsed = "https://api.scoreoid.com/v1/createPlayer";
 		HttpWebRequest WebRequestManifest= (HttpWebRequest) WebRequest.Create(WebAddressUsed); 
 		// With keep-alive off and HTTP/1.0, each call opens and closes its own connection.
@@ -40,32 +40,32 @@ public class LeaderBoards
 		WebRequestManifest.Method = "POST"; 
 		// ContentLength must equal the bytes written. ASCII encoding turns each non-ASCII
 		// character into '?', so the byte count equals the body's character count.
-		byte[] PostBytes = Encoding.ASCII.GetBytes(BodyJson); 
+		byte[] PostBytes = Encoding.ASCII.GetBytes(PostBody); 
 		WebRequestManifest.ContentType = "application/x-www-form-urlencoded"; 
 		WebRequestManifest.ContentLength = PostBytes.Length;
 		// The request stream must be closed before GetResponse, so the server sees a complete
 		// body.
-		Stream RequestWithPostJson = WebRequestManifest.GetRequestStream(); 
-		RequestWithPostJson.Write(PostBytes, 0, PostBytes.Length); 
-		RequestWithPostJson.Close();
+		Stream RequestStream = WebRequestManifest.GetRequestStream(); 
+		RequestStream.Write(PostBytes, 0, PostBytes.Length); 
+		RequestStream.Close();
 		
 		HttpWebResponse WebResponseManifest = (HttpWebResponse) WebRequestManifest.GetResponse(); 
 		// capture response
-		string JsonResponse = new StreamReader(WebResponseManifest.GetResponseStream()).ReadToEnd();
+		string XmlResponse = new StreamReader(WebResponseManifest.GetResponseStream()).ReadToEnd();
 		WebResponseManifest.Close();
 		
 		
 		// Read XML response
 		XmlDocument xmlResults = new XmlDocument();
 		// Throws XmlException if the body is not well-formed XML, for example an empty response.
-		xmlResults.LoadXml(JsonResponse);
+		xmlResults.LoadXml(XmlResponse);
 		
 		// Returns false only for the exact duplicate-username message. Any other error, or no
 		// error element at all, returns true.
-		XmlNodeList responseFrontOfHouse = xmlResults.GetElementsByTagName("error");
-		if (responseFrontOfHouse.Count > 0) {
+		XmlNodeList errorNodes = xmlResults.GetElementsByTagName("error");
+		if (errorNodes.Count > 0) {
 		
-			if (responseFrontOfHouse[0].InnerText.Equals("A player with that username already exists"))
+			if (errorNodes[0].InnerText.Equals("A player with that username already exists"))
 				return false;
 		}
 		return true;
@@ -79,33 +79,32 @@ public class LeaderBoards
 			SslPolicyErrors errors) {return(errors == SslPolicyErrors.None);};
 		
 		// Build request body
-		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name);
+		string PostBody = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name);
 		string WebAddressUsed = "https://api.scoreoid.com/v1/getPlayer";
 		Debug.Log(WebAddressUsed);
 		HttpWebRequest WebRequestManifest= (HttpWebRequest) WebRequest.Create(WebAddressUsed); 
 		WebRequestManifest.KeepAlive = false; 
 		WebRequestManifest.ProtocolVersion = HttpVersion.Version10; 
 		WebRequestManifest.Method = "POST"; 
-		byte[] PostBytes = Encoding.ASCII.GetBytes(BodyJson); 
+		byte[] PostBytes = Encoding.ASCII.GetBytes(PostBody); 
 		WebRequestManifest.ContentType = "application/x-www-form-urlencoded"; 
 		WebRequestManifest.ContentLength = PostBytes.Length;
-		Stream RequestWithPostJson = WebRequestManifest.GetRequestStream(); 
-		RequestWithPostJson.Write(PostBytes, 0, PostBytes.Length); 
-		RequestWithPostJson.Close();
+		Stream RequestStream = WebRequestManifest.GetRequestStream(); 
+		RequestStream.Write(PostBytes, 0, PostBytes.Length); 
+		RequestStream.Close();
 		
 		HttpWebResponse WebResponseManifest = (HttpWebResponse) WebRequestManifest.GetResponse(); 
-		Stream s = WebResponseManifest.GetResponseStream();
 		// capture response
-		string JsonResponse = new StreamReader(s).ReadToEnd();
+		string XmlResponse = new StreamReader(WebResponseManifest.GetResponseStream()).ReadToEnd();
 		WebResponseManifest.Close();
 		
 		// Read XML response
 		XmlDocument xmlResults = new XmlDocument();
-		xmlResults.LoadXml(JsonResponse);
+		xmlResults.LoadXml(XmlResponse);
 		
-		XmlNodeList responseFrontOfHouse = xmlResults.GetElementsByTagName("error");
+		XmlNodeList errorNodes = xmlResults.GetElementsByTagName("error");
 		// True means the response carried an error element, false means it did not.
-		if (responseFrontOfHouse.Count > 0) {
+		if (errorNodes.Count > 0) {
 			
 			return true;
 		}
@@ -124,7 +123,7 @@ public class LeaderBoards
 			SslPolicyErrors errors) {return(errors == SslPolicyErrors.None);};
 		
 		// Build request body
-		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name)+"&score="+score;
+		string PostBody = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name)+"&score="+score;
 		// This call uses a different host and path form from the other calls, so change it on its
 		// own when moving endpoints.
 		string WebAddressUsed = "https://www.scoreoid.com/api/createScore";
@@ -132,12 +131,12 @@ public class LeaderBoards
 		WebRequestManifest.KeepAlive = false; 
 		WebRequestManifest.ProtocolVersion = HttpVersion.Version10; 
 		WebRequestManifest.Method = "POST"; 
-		byte[] PostBytes = Encoding.ASCII.GetBytes(BodyJson); 
+		byte[] PostBytes = Encoding.ASCII.GetBytes(PostBody); 
 		WebRequestManifest.ContentType = "application/x-www-form-urlencoded"; 
 		WebRequestManifest.ContentLength = PostBytes.Length;
-		Stream RequestWithPostJson = WebRequestManifest.GetRequestStream(); 
-		RequestWithPostJson.Write(PostBytes, 0, PostBytes.Length); 
-		RequestWithPostJson.Close();
+		Stream RequestStream = WebRequestManifest.GetRequestStream(); 
+		RequestStream.Write(PostBytes, 0, PostBytes.Length); 
+		RequestStream.Close();
 		
 		// capture response
 		HttpWebResponse WebResponseManifest = (HttpWebResponse) WebRequestManifest.GetResponse();
@@ -153,18 +152,18 @@ public class LeaderBoards
 			SslPolicyErrors errors) {return(errors == SslPolicyErrors.None);};
 		
 		// Build request body
-		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name)+"&score="+score;
+		string PostBody = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&username="+Uri.EscapeDataString(name)+"&score="+score;
 		string WebAddressUsed = "https://api.scoreoid.com/v1/incrementScore";
 		HttpWebRequest WebRequestManifest= (HttpWebRequest) WebRequest.Create(WebAddressUsed); 
 		WebRequestManifest.KeepAlive = false; 
 		WebRequestManifest.ProtocolVersion = HttpVersion.Version10; 
 		WebRequestManifest.Method = "POST"; 
-		byte[] PostBytes = Encoding.ASCII.GetBytes(BodyJson); 
+		byte[] PostBytes = Encoding.ASCII.GetBytes(PostBody); 
 		WebRequestManifest.ContentType = "application/x-www-form-urlencoded"; 
 		WebRequestManifest.ContentLength = PostBytes.Length;
-		Stream RequestWithPostJson = WebRequestManifest.GetRequestStream(); 
-		RequestWithPostJson.Write(PostBytes, 0, PostBytes.Length); 
-		RequestWithPostJson.Close();
+		Stream RequestStream = WebRequestManifest.GetRequestStream(); 
+		RequestStream.Write(PostBytes, 0, PostBytes.Length); 
+		RequestStream.Close();
 		
 		// capture response
 		HttpWebResponse WebResponseManifest = (HttpWebResponse) WebRequestManifest.GetResponse();
@@ -184,35 +183,34 @@ public class LeaderBoards
 			SslPolicyErrors errors) {return(errors == SslPolicyErrors.None);};
 		
 		// Build request body
-		string BodyJson = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&field=best_score";
+		string PostBody = "api_key="+Scoreoid_API_Key+"&game_id="+Scoreoid_GameID+"&response=XML&field=best_score";
 		string WebAddressUsed = "https://api.scoreoid.com/v1/getGameTop";
 		HttpWebRequest WebRequestManifest= (HttpWebRequest) WebRequest.Create(WebAddressUsed); 
 		WebRequestManifest.KeepAlive = false; 
 		WebRequestManifest.ProtocolVersion = HttpVersion.Version10; 
 		WebRequestManifest.Method = "POST"; 
-		byte[] PostBytes = Encoding.ASCII.GetBytes(BodyJson); 
+		byte[] PostBytes = Encoding.ASCII.GetBytes(PostBody); 
 		WebRequestManifest.ContentType = "application/x-www-form-urlencoded"; 
 		WebRequestManifest.ContentLength = PostBytes.Length;
-		Stream RequestWithPostJson = WebRequestManifest.GetRequestStream(); 
-		RequestWithPostJson.Write(PostBytes, 0, PostBytes.Length); 
-		RequestWithPostJson.Close();
+		Stream RequestStream = WebRequestManifest.GetRequestStream(); 
+		RequestStream.Write(PostBytes, 0, PostBytes.Length); 
+		RequestStream.Close();
 		
 		HttpWebResponse WebResponseManifest = (HttpWebResponse) WebRequestManifest.GetResponse(); 
-		Stream s = WebResponseManifest.GetResponseStream();
 		// capture response
-		string JsonResponse = new StreamReader(s).ReadToEnd();
+		string XmlResponse = new StreamReader(WebResponseManifest.GetResponseStream()).ReadToEnd();
 		WebResponseManifest.Close();
 		
 		// Read XML response
 		XmlDocument xmlResults = new XmlDocument();
-		xmlResults.LoadXml(JsonResponse);
+		xmlResults.LoadXml(XmlResponse);
 		
-		XmlNodeList responseFrontOfHouse = xmlResults.GetElementsByTagName("best_score");
-		if (responseFrontOfHouse.Count > 0) {
+		XmlNodeList bestScoreNodes = xmlResults.GetElementsByTagName("best_score");
+		if (bestScoreNodes.Count > 0) {
 			
 			// Throws FormatException for non-numeric text and OverflowException for values outside
 			// the int range.
-			return Convert.ToInt32(responseFrontOfHouse[0].InnerText);
+			return Convert.ToInt32(bestScoreNodes[0].InnerText);
 		}
 		return 0;
 	}
