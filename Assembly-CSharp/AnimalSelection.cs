@@ -58,9 +58,9 @@ public class AnimalSelection : MonoBehaviour {
 		InsufficientFunds
 	};
 	
-	static bool id_ad_shown = false;
+	static bool is_ad_shown = false;
 	void Start () {
-		id_ad_shown = false;
+		is_ad_shown = false;
 		
 		// CASH_EARNED holds the same PlayerPrefs key as GAME_BESTSCORE_KEY, so this reads that
 		// stored value.
@@ -110,9 +110,9 @@ public class AnimalSelection : MonoBehaviour {
 		if (!AppLevelData.Instance.VolumeOn)
 			audio.Pause();
 		
-		if(id_ad_shown == false)
+		if(is_ad_shown == false)
 			{
-			id_ad_shown = true;
+			is_ad_shown = true;
 			}
 		
 	}

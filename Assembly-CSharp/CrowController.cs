@@ -20,7 +20,7 @@ public class CrowController : MonoBehaviour {
 	
 	private int min_speed=6,max_speed=15;
 	
-	private bool flag = true;
+	private bool is_wait_over = true;
 	
 	void Awake () {
 		
@@ -187,20 +187,20 @@ public class CrowController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The flag makes the deadline get set once per shot; the function is called every frame until
-	/// the deadline passes.
+	/// is_wait_over makes the deadline get set once per shot; the function is called every frame
+	/// until the deadline passes.
 	/// </summary>
 	void sleepforSecond(int WaitForSecond)
 	{
-		if(flag)
+		if(is_wait_over)
 		{
 			wait_seconds = Time.time + WaitForSecond;
-			flag = false;
+			is_wait_over = false;
 		}
 		if(Time.time > wait_seconds)
 		{
 			ResetAllSittingBirdsTargetsPositions();
-			flag = true;
+			is_wait_over = true;
 			AppLevelData.Instance.ShotPlayed = false;
 		}
 	}

@@ -58,7 +58,7 @@ public class CrowScript : MonoBehaviour {
 			scorePos = Vector2.MoveTowards(scorePos,scoreTargetPos,scoreSpeed*Time.deltaTime);
 			fontStyle.normal.textColor = Color.Lerp(Color.green,Color.yellow, Time.time);
 			// Shrinks the font by 1 each GUI call once the label is within a third of the screen
-			// width of its corner. Line 781 resets the size afterwards.
+			// width of its corner. The last line of OnGUI resets the size afterwards.
 			if(Vector2.Distance(scorePos,scoreTargetPos) < SW/3 )
 			{
 				fontStyle.fontSize--;

@@ -367,9 +367,7 @@ public class FPSInputController : MonoBehaviour
 		GUI.Label (new Rect (0.1f * d_width, 0.36f * d_height, 0.2f * d_width, 0.1f * d_width), strTitleLabel, MainGUI);
 		NameTfStyle.alignment = TextAnchor.MiddleLeft;
 		strPlayerName = GUI.TextField(new Rect(0.08f * d_width, 0.45f * d_height, 0.85f * d_width, 0.1f * d_width), strPlayerName, NameTfStyle);
-		bool btn1 = GUI.Button (new Rect (0.5f * d_width, 0.7f * d_height, 0.47f * d_width, 0.2f * d_width),string.Empty, SubmitBtnStyle);
-		if (btn1) {
-			btn1 = false;
+		if (GUI.Button (new Rect (0.5f * d_width, 0.7f * d_height, 0.47f * d_width, 0.2f * d_width),string.Empty, SubmitBtnStyle)) {
 			// CreatePlayer returning false is taken to mean the name is taken; the dialog stays
 			// open so the player can retry.
 			if(!LeaderBoards.CreatePlayer(strPlayerName)) {
