@@ -36,11 +36,6 @@ namespace UnityEngine
 			get { return (Touch[])World.touches.Clone(); }
 		}
 
-		public static int touchCount
-		{
-			get { return World.touches.Length; }
-		}
-
 		public static bool GetKey(string name)
 		{
 			return World.keys.Contains(name.ToLowerInvariant());
